@@ -1,0 +1,12 @@
+using Cysharp.Threading.Tasks;
+using SFB;
+using UnityEngine;
+
+/// <summary>
+/// Pairs a file path with its display name.
+/// </summary>
+public class FieldsPathFile
+{
+    public string PathField;
+    public string NameField;
+}

@@ -1,0 +1,7 @@
+public class PreViewSprite
+{
+    /// <summary>
+    /// Global flag shared through a static property.
+    /// </summary>
+    public static bool ChangeSprite { get; set; }
+}
