@@ -1,5 +1,3 @@
-using Cysharp.Threading.Tasks;
-using SFB;
 using UnityEngine;
 
 /// <summary>

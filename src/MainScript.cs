@@ -162,6 +162,7 @@ public class MainScript : MonoBehaviour
 
 	// Название сценария. тестовое
 	public static TextMesh TestForCommandName;
+	public static TextMesh TestForPlayerName;
 
 	// тип игры Coop или PvP
 	public static TextMesh TypeGame;
@@ -669,6 +670,7 @@ public class MainScript : MonoBehaviour
 		HeaderLinePlayerAccuracy.GetComponent<TextMesh>().text = LanguageMain.ParamLang(Lang).PlayerAccuracyHeader;
 		HeaderLinePlayerHitsTaken.GetComponent<TextMesh>().text = LanguageMain.ParamLang(Lang).PlayerHitsTakenHeader;
 		HeaderLinePlayerDeaths.GetComponent<TextMesh>().text = LanguageMain.ParamLang(Lang).PlayerDeathsHeader;
+		HeaderLinePlayerEfficiency.GetComponent<TextMesh>().text = LanguageMain.ParamLang(Lang).PlayerEfficiencyHeader;
 		
 		
 		// запуск функции и перевод слов "Трансмиттер" и "Прошивка арены" (для двух слов Tabl & Vox фонов)
@@ -722,6 +724,7 @@ public class MainScript : MonoBehaviour
 		NumberVerArenaWordTabl           = OrigNumberVerArenaWordTabl;
 		
 		TestForCommandName = OrigTestForCommandName;
+		TestForPlayerName  = TestTextMeshForPlayerName;
 		TypeGame           = OrigTypeGame;
 		
 		CameraGame        = OrigCameraGame;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using UnityEngine;
-using static ManagerPlayerCards;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Networking;
@@ -13,7 +12,7 @@ using UnityEngine.EventSystems;
 
 using ProtoBuf;
 
-using static tvout;
+using tvout;
 
 public class DOP
 {
@@ -425,8 +424,8 @@ public class ManagerCommands : MonoBehaviour
             CommandName = GameObject.Find(PrefabName + "/BlockCommandName"),
             CommandPlace = GameObject.Find(PrefabName + "/BlockCommandPlace"),
             CommandScore = GameObject.Find(PrefabName + "/BlockCommandScore"),
-            CountWinCup = GameObject.Find(PrefabName + "BlockCommandCupObject/CountWinCup"),
-            CountDestroyBase = GameObject.Find(PrefabName + "BlockCommandDestroyBaseObject/CountDestroyBase"),
+            CountWinCup = GameObject.Find(PrefabName + "/BlockCommandCupObject/CountWinCup"),
+            CountDestroyBase = GameObject.Find(PrefabName + "/BlockCommandDestroyBaseObject/CountDestroyBase"),
             InGame = false,
             PlayerCountInCommand = 0,
             CommandName_str = String.Empty,

@@ -85,6 +85,7 @@ public class PullListManager : MonoBehaviour
         EventPull pullEvent = new EventPull();
         pullEvent.pullMessag = PullMessag.StateSocket;
         pullEvent.SocketStateConnect = ASocketStateConnect;
+        SocketUnit.SocketState = ASocketStateConnect;
         PullEventList.Add(pullEvent);
     }
 
