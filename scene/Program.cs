@@ -1,5 +1,6 @@
 using System;
-using System.Threading;
+using System.Linq;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,7 @@ using UnityEngine;
 public static class Program
 {
     static volatile bool Stop;
+    static PosixSignalRegistration[] Signals;
 
     public static void Main()
     {
@@ -20,9 +22,9 @@ public static class Program
         }
         SceneBuilder.Build();
 
-        ManualResetEventSlim done = new ManualResetEventSlim();
-        Console.CancelKeyPress += (s, e) => { e.Cancel = true; Stop = true; };
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { Stop = true; done.Wait(2000); };
+        // Ctrl+C and SIGTERM end the loop instead of the process, so the last screen is printed.
+        Signals = new[] { PosixSignal.SIGINT, PosixSignal.SIGTERM }.Select(signal =>
+            PosixSignalRegistration.Create(signal, c => { c.Cancel = true; Stop = true; })).ToArray();
 
         string shown = null;
         DateTime next = DateTime.MinValue;
@@ -37,7 +39,6 @@ public static class Program
             return true;
         });
         Print(null);
-        done.Set();
     }
 
     static string Print(string shown)

@@ -59,7 +59,8 @@ public static partial class SceneBuilder
 
         // Results-table header on the statistic camera; HeaderPosition places it in Start.
         HeaderLine = Obj("HeaderLine", null, -22f, 2.8f, false);
-        HeaderLine.AddComponent<TextMesh>();
+        // Its text height (0.5) sets the header between the team blocks and the player lines.
+        HeaderLine.AddComponent<TextMesh>().characterSize = 0.5f;
         HeaderLine.AddComponent<HeaderPosition>();
         string[] headers = { "Name", "Score", "Frags", "Shots", "Hits", "Accuracy", "Captures", "HitsTaken", "Deaths", "Efficiency" };
         GameObject[] header = new GameObject[headers.Length];

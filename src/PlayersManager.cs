@@ -319,7 +319,7 @@ public class PlayersManager : MonoBehaviour
             obj.GetComponent<TextMesh>().text = "0";
     }
 
-    // A disabled player is dimmed by the alpha of every text on his card or line.
+    // A disabled player is dimmed through the alpha of every text on the card and the line.
     static void SetAlpha(GameObject obj, int Alpha)
     {
         foreach (Transform child in obj.transform)

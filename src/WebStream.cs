@@ -76,11 +76,11 @@ public class WebStream : MonoBehaviour
         {
             sourceURL = URLCamera;
             req = (HttpWebRequest)WebRequest.Create(sourceURL);
+            // A read that stalls for more than 5 s throws, and GetFrame treats that as a dropped
+            // link. Set on the request: .NET's response stream refuses ReadTimeout.
+            req.ReadWriteTimeout = 5000;
             resp = req.GetResponse();
             stream = resp.GetResponseStream();
-            // A read that stalls for more than 5 s throws, and GetFrame treats that as a dropped
-            // link.
-            stream.ReadTimeout = 5000;
             lastRoutine = instance.StartCoroutine(GetFrame());
             return true;
         }

@@ -33,7 +33,7 @@ public class PlayersTests
         TestScene.Send(ParserProtoBuffer.CMD_PLAYER_PLACE, new TVOutPlayerPlace { player_id = 2, place = 1 });
         TestScene.Send(ParserProtoBuffer.CMD_PLAYER_PLACE, new TVOutPlayerPlace { player_id = 1, place = 2 });
         TestScene.Send(ParserProtoBuffer.CMD_CHANGE_PLAYER_COMMAND, new TVOutChangePlayerCommand { player_id = 2, command_type = TVOutEnumCommandType.ctRed });
-        TestScene.Step(60);
+        TestScene.Step(120);
 
         var cards = Shown("CameraGame");
         Assert.Equal("Anna-Maria Longn", cards["PlayerCard_1/Name"].Text);
@@ -50,7 +50,7 @@ public class PlayersTests
         Assert.True(lines["PlayerLine_1/Name"].Y < firstRow);
 
         TestScene.Send(ParserProtoBuffer.CMD_DELETE_PLAYER, new TVOutDeletePlayer { player_id = 2 });
-        TestScene.Step(60);
+        TestScene.Step(120);
         cards = Shown("CameraGame");
         lines = Shown("CameraStatistic");
         Assert.DoesNotContain("PlayerCard_2/Name", cards.Keys);

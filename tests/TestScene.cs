@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -74,7 +75,15 @@ public static class TestScene
                 if (!field.IsLiteral && !field.IsInitOnly)
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
             }
-            type.TypeInitializer?.Invoke(null, null);
+            if (type.TypeInitializer != null)
+            {
+                // On .NET Core, reflection Invoke of a type initializer does not run it again; an IL call does.
+                DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
+            }
         }
     }
 }

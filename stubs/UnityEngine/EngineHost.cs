@@ -218,7 +218,8 @@ namespace UnityEngine
                 if ((cam.cullingMask & (1 << g.layer)) == 0 || !g.Live) continue;
                 Vector3 p = g.transform.position;
                 string text = Shown(g);
-                if (text is not null && Math.Abs(p.x - centre.x) <= halfW && Math.Abs(p.y - centre.y) <= halfH)
+                // Behind the camera (smaller z) is not seen: the last-game frame hides at z -4 behind z -3.
+                if (text is not null && p.z >= centre.z && Math.Abs(p.x - centre.x) <= halfW && Math.Abs(p.y - centre.y) <= halfH)
                     items.Add(new ScreenItem { Camera = cam.name, Object = g, X = p.x, Y = p.y, Text = text });
             }
             return items.OrderByDescending(i => i.Y).ThenBy(i => i.X);
