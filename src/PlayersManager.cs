@@ -8,8 +8,8 @@ public class PlayersManager : MonoBehaviour
 {
     static MonoBehaviour instance;
 
-    public GameObject OrigPlayerCardPrefab;                 //Префаб карточки игрока (камера игры)
-    public GameObject OrigPlayerLinePrefab;                 //Префаб строки игрока (камера статистики)
+    public GameObject OrigPlayerCardPrefab;                 //Player card prefab (game camera)
+    public GameObject OrigPlayerLinePrefab;                 //Results-table line prefab (statistic camera)
 
     static GameObject PlayerCardPrefab;
     static GameObject PlayerLinePrefab;
@@ -201,7 +201,7 @@ public class PlayersManager : MonoBehaviour
         LinePages = 1;
     }
 
-    //Колонки карточек под карточками команд, по убыванию очков
+    // Columns of cards under the team cards, highest score first.
     public static void FullAlignPlayersCard(bool Smooth)
     {
         if (ListPlayerCards.Count == 0) return;
@@ -225,7 +225,7 @@ public class PlayersManager : MonoBehaviour
         }
     }
 
-    //Таблица на камере статистики, по месту
+    // One table on the statistic camera, ordered by place.
     public static void FullAlignPlayerLines(bool Smooth)
     {
         if (ListPlayerLines.Count == 0) return;
@@ -255,7 +255,7 @@ public class PlayersManager : MonoBehaviour
         ChangeLayersCorutine = instance.StartCoroutine(ChangeLayers());
     }
 
-    //Смена страниц: на камере остается только слой текущей страницы
+    // Paging: only the current page's layer stays in the camera's mask.
     static IEnumerator ChangeLayers()
     {
         int CardPage = 0;
