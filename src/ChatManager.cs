@@ -213,8 +213,9 @@ public class ChatManager : MonoBehaviour
             newGameObject.transform.localPosition = new Vector3(0.0f, -10.0f, 0.0f);
             ChatPrafab ChatLine = new ChatPrafab();
             ChatLine.ChatObject = newGameObject;
-            // Find uses the name path, so the name must be set before this lookup.
-            ChatLine.ChatText = GameObject.Find(GameObjectName + "/ChatLine");
+            // Looked up under this line itself: two lines can draw the same random name, and a
+            // search by name path would then hand both the first one's text.
+            ChatLine.ChatText = newGameObject.transform.Find("ChatLine").gameObject;
             PullObjectsForChat.Add(ChatLine);
         }
     }
