@@ -175,6 +175,7 @@ public class LinkAndGameTests
         Settings(true, TVOutEnumLanguageType.lgENGLISH, 0);
         TestScene.Step(2);
         Assert.Contains("Player", Texts("CameraStatistic"));
+        Assert.Contains(MainScript.LanguageMain.ParamLang(TVOutEnumLanguageType.lgENGLISH).PlayerEfficiencyHeader, Texts("CameraStatistic"));
         Assert.Contains("Version Arena:", Texts("UI"));
         Assert.Contains("3.1.4", Texts("UI"));
         Assert.False(MainScript.OnChangeLayersTable);
