@@ -344,12 +344,13 @@ public class TCPSocketEx : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Needs Initialize to have run first; IPAddress.Parse accepts only a literal address, so a
-	/// host name such as the default "localhost" throws here.
+	/// Needs Initialize to have run first. ServerHost may be a literal address or a host name such
+	/// as the default "localhost". Only a partly assembled packet is dropped here: the queue may
+	/// still hold the Disconnected status of the link just closed.
 	/// </summary>
 	public void TcpSocketConnect() {
 		DoDebugText("TcpSocketConnect begin");
-		ClearVarBuffer();
+		SignatureIden = 0;
 		BusyTimerStart();
 		// The count is reset before connecting, so a connect that hangs is also caught by the
 		// watchdog.
@@ -358,32 +359,36 @@ public class TCPSocketEx : MonoBehaviour {
 		}
 		
 		DoDebugText("Host: " + ServerHost + " Port: " + ServerPort);
-		// Supports IPv4 only, because the socket is created with InterNetwork.
-		_ipoint = new IPEndPoint(IPAddress.Parse(ServerHost), ServerPort);
+		// Takes the host's first IPv4 address, because the socket is created with InterNetwork.
+		_ipoint = new IPEndPoint(Array.Find(Dns.GetHostAddresses(ServerHost), a => a.AddressFamily == AddressFamily.InterNetwork), ServerPort);
 		
 		Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 		
 		var completeArgs = new SocketAsyncEventArgs { RemoteEndPoint = _ipoint };
 		completeArgs.Completed += this.OnConnectionToServerCompleted;
 		DoDebugText("TcpSocketConnect 1");
-		Socket.ConnectAsync(completeArgs);
+		// False means the connect completed at once and Completed will not be raised.
+		if (!Socket.ConnectAsync(completeArgs)) {
+			OnConnectionToServerCompleted(Socket, completeArgs);
+		}
 		DoDebugText("TcpSocketConnect 2");
 	}
 
 	/// <summary>
-	/// Any failure while closing is logged and swallowed, so buffer cleanup and the Disconnected
-	/// status always still happen.
+	/// Any failure while shutting down is logged and swallowed, so the socket is still closed and
+	/// buffer cleanup and the Disconnected status always still happen.
 	/// </summary>
 	public void TcpSocketDisconnect(bool AReconnect) {
 		if (Socket != null) {
 			try {
-				Socket.Disconnect(true);
 				Socket.Shutdown(SocketShutdown.Both);
-				Socket.Close();
-				Socket = null;
+				Socket.Disconnect(true);
 				DoDebugText("DISCONNECT COMPLETE!");
 			} catch {
 				DoDebugText("DISCONNECTION FAILED!");
+			} finally {
+				Socket.Close();
+				Socket = null;
 			}
 		}
 		ClearVarBuffer();
@@ -406,16 +411,26 @@ public class TCPSocketEx : MonoBehaviour {
 		}
 		else {
 			DoStatusSockectTCP("Connected", TSocketStateConnect.Connected);
-			Socket.BeginReceive(_recieveBuffer, 0, _recieveBuffer.Length, SocketFlags.None, ReceiveCallback, null);
+			Socket.BeginReceive(_recieveBuffer, 0, _recieveBuffer.Length, SocketFlags.None, ReceiveCallback, Socket);
 		}
 	}
 
 	/// <summary>
-	/// A read of zero bytes means the peer closed the link, so the client reconnects at once
-	/// without waiting for the timer.
+	/// A read of zero bytes or a failed read means the peer closed or reset the link, so the client
+	/// reconnects at once without waiting for the timer. A socket that TcpSocketDisconnect already
+	/// closed or replaced ends its own receive loop here.
 	/// </summary>
 	private void ReceiveCallback(IAsyncResult AR) {
-		var size = Socket.EndReceive(AR);
+		Socket aSocket = (Socket) AR.AsyncState;
+		int size;
+		try {
+			size = aSocket.EndReceive(AR);
+		} catch (Exception) {
+			if (aSocket != Socket) {
+				return;
+			}
+			size = 0;
+		}
 		DoDebugText("Data: " + size);
 
 		if (size <= 0) {
@@ -436,7 +451,11 @@ public class TCPSocketEx : MonoBehaviour {
 		ReceiveDataEx(packet, size);
 
 		// Listen for more data (recursive call)
-		Socket.BeginReceive(_recieveBuffer, 0, _recieveBuffer.Length, SocketFlags.None, ReceiveCallback, null);
+		try {
+			aSocket.BeginReceive(_recieveBuffer, 0, _recieveBuffer.Length, SocketFlags.None, ReceiveCallback, aSocket);
+		} catch (ObjectDisposedException) {
+			// Closed by TcpSocketDisconnect meanwhile: this link's receive loop ends.
+		}
 	}
 
 	/// <summary>
@@ -523,6 +542,8 @@ public class TCPSocketEx : MonoBehaviour {
 							PacketBuffer.Dispose();
 							PacketBuffer = null;
 							DoStatusSockectTCP("Not detect packet", TSocketStateConnect.None);
+							// The unknown byte is skipped and the next one read as a signature.
+							continue;
 						}
 					}
 					// Copies only what the current packet still needs. Example: 10 bytes left in
@@ -613,7 +634,8 @@ public class TCPSocketEx : MonoBehaviour {
 			}
 		} catch (Exception e) {
 			DoStatusSockectTCP("Erorr receive data: " + e.Message.ToString(), TSocketStateConnect.None);
-			ClearVarBuffer();
+			// Only the broken packet is dropped; the status and the packets already queued stay.
+			SignatureIden = 0;
 		}
 	}
 }

@@ -196,8 +196,8 @@ public class MainScript : MonoBehaviour
 	/// </summary>
 	static Coroutine hInfoBlockCorutine;
 	/// <summary>
-	/// Only ever set to false in the shown code, so the branch in DoInfoBlockBeginMoving runs only
-	/// if another file sets it.
+	/// Set when the timer block is sent to a new position, so DoInfoBlockBeginMoving resumes that
+	/// move if a connect slide-in interrupted it; cleared when the block slides out.
 	/// </summary>
 	private static bool bChangePosTimer = false;
 
@@ -281,6 +281,7 @@ public class MainScript : MonoBehaviour
 	public static void ChangePositionBlockTimer(float PosX)
 	{  
 		fLastServerTimePos = new Vector3(PosX, 4.08f, ServerTimer.transform.position.z);
+		bChangePosTimer = true;
 
 		if (hInfoBlockCorutine != null)
 		{
@@ -570,7 +571,8 @@ public class MainScript : MonoBehaviour
 		
 		
 		// если смена мониторов меняется
-		if (TimeChanegLayers != tvout_Settings.time_auto_change_players)
+		// While switching is off, any interval counts as a change, so 3 can turn it back on.
+		if (TimeChanegLayers != tvout_Settings.time_auto_change_players || OnChangeLayersTable == false)
 		{
 			TimeChanegLayers = tvout_Settings.time_auto_change_players;
 			

@@ -64,7 +64,7 @@ public class MessageToServer : MonoBehaviour
         {
             Debug.Log("Callback");
             Connect = false;
-            Socket.Shutdown(SocketShutdown.Both);
+            // The connect failed, so there is no link to shut down: the socket is only closed.
             Socket.Close();
         }
     }

@@ -11,9 +11,10 @@ public class MoveUp : StateMachineBehaviour
     }
 
     /// <summary>
-    /// Releases the lock once Unity calls OnStateMove for this state.
+    /// Releases the lock when the state has played and is left; OnStateMove would run every frame
+    /// from the start and let presses through during the animation.
     /// </summary>
-    public override void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         MovePanelSetting.ButtonLock = false;
     }

@@ -42,8 +42,8 @@ public class MyChatLine : MonoBehaviour
         MeshRenderer MR = LocalObj.GetComponentInChildren<MeshRenderer>();
         MR.material = Txt.font.material;
         
-        // This measure serves as the line height for placing images.
-        DefaultLineHeight = Utils.GetTextWidth(Txt);
+        // The sample's height serves as the line height for placing images.
+        DefaultLineHeight = MR.bounds.size.y;
         UnityEngine.Object.Destroy(Txt);
         Txt = null;
 

@@ -26,6 +26,10 @@ public class SocketUnit : MonoBehaviour
 
     static string ServerHost;
     static int ServerPort;
+    /// <summary>
+    /// The open link, or null while it is down; static so OnDestroy can close it.
+    /// </summary>
+    static Socket Soc;
 
     /// <summary>
     /// Seconds of no incoming data before the link is closed.
@@ -45,12 +49,12 @@ public class SocketUnit : MonoBehaviour
     public static TSocketStateConnect SocketState { get; set; }
 
     /// <summary>
-    /// Takes effect only when SocketState is Disconnected. In any other state, the new host and
-    /// port are ignored.
+    /// Takes effect while the link is down, also when it never came up (state None). While it is
+    /// Connected, the new host and port are ignored.
     /// </summary>
     public static void SetServerParams(string AServerHost, int AServerPort)
     {
-        if (SocketState == TSocketStateConnect.Disconnected)
+        if (SocketState != TSocketStateConnect.Connected)
         {
             instance.StopAllCoroutines();
 
@@ -76,9 +80,6 @@ public class SocketUnit : MonoBehaviour
 
 
         IPEndPoint IPPoint = new IPEndPoint(IPAddress.Parse(stHost), iPort); //порт игрового сервера
-
-
-        Socket Soc = null;
 
 
         //(event timers for send ping - tryData-Alive)
@@ -187,6 +188,7 @@ public class SocketUnit : MonoBehaviour
                 }
                 catch
                 {
+                    if (Soc != null) Soc.Close();
                     Soc = null;
                 }
 
@@ -283,6 +285,7 @@ public class SocketUnit : MonoBehaviour
                 }
                 catch
                 {
+                    if (Soc != null) Soc.Close();
                     Soc = null;
 
                     PullListManager.StatusSockectTCP("Disconnect", TSocketStateConnect.Disconnected);
@@ -313,10 +316,12 @@ public class SocketUnit : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops the connect loop. An open socket is not closed here.
+    /// Stops the connect loop and closes an open link.
     /// </summary>
     void OnDestroy()
     {
         instance.StopAllCoroutines();
+        if (Soc != null) Soc.Close();
+        Soc = null;
     }
 }

@@ -84,6 +84,10 @@ public class TMyCommandList
     /// </summary>
     object CriticalSection = new object();
     /// <summary>
+    /// The UID given to the last team added; each new team takes the next one.
+    /// </summary>
+    float LastUID;
+    /// <summary>
     /// добавить команду
     /// </summary>
     public TMyCommand AddCommand(int ACommandNumber)
@@ -92,9 +96,8 @@ public class TMyCommandList
         {
             TMyCommand lNewCommand = new TMyCommand();
 
-            // Time.deltaTime is the last frame's duration, so teams added in the same frame get
-            // the same UID.
-            lNewCommand.UID = Time.deltaTime;
+            // A count, so teams added in the same frame still get different UIDs.
+            lNewCommand.UID = ++LastUID;
 
             // Запоняем команду
             CommandList.Add(lNewCommand);

@@ -6,6 +6,8 @@ public class TMyPlayerList
 {
     private List<TMyPlayer> PlayerList = new List<TMyPlayer>();
     private object CriticalSection = new object();
+    // The UID given to the last player added; FindPlayer tells players apart by it.
+    private float LastUID;
     private TMyCommandList CommandList = new TMyCommandList();
     public TMyCommandList Commands
     {
@@ -86,7 +88,7 @@ public class TMyPlayerList
     {
         lock (CriticalSection) {
             TMyPlayer NewPlayer = new TMyPlayer();
-            NewPlayer.UID = Time.deltaTime;
+            NewPlayer.UID = ++LastUID;
             NewPlayer.Init();
             PlayerList.Add(NewPlayer);
             // Provisional place; the sort below renumbers every player's place from 1.
@@ -333,6 +335,8 @@ public class TMyPlayerList
         // previous team.
         int CardLayer = 0;
         float CardLayerZ = 94.4f;
+        // Counted again for this layout, so pages left by a larger team are no longer cycled.
+        iMaxLayersCard = 0;
 
         if (PlayerList.Count != 0) {
             // All cards are assumed to be the size of the first player's card.
@@ -608,7 +612,7 @@ public class TMyPlayerList
             int iPlayerPlace = 0;
 
             int trueLayer = START_LAYER_INDEX;
-            int trueLayerCount = 1;
+            int trueLayerCount = 0;
             // Counts table pages; the layer timer cycles from START_LAYER_INDEX through this many
             // layers.
             iMaxLayersTable = 1;
@@ -736,8 +740,8 @@ public class TMyPlayerList
                 child.gameObject.layer = trueLayer;
             }
             iPlayerPlace = iPlayerPlace + 1;
-            // Pages hold 12 rows here.
-            if (iPlayerPlace > 11) {
+            // Pages hold 13 rows, as in the full layout that counts iMaxLayersTable.
+            if (iPlayerPlace > 12) {
                 iPlayerPlace = 0;
                 trueLayerCount = trueLayerCount + 1;
                 trueLayer = START_LAYER_INDEX + trueLayerCount;

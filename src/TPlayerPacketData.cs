@@ -121,18 +121,17 @@ public struct TPlayerPacketData
             fFullName = String.Empty;
 
             int Pos = 0;
-            // Decoded two bytes at a time as little-endian UTF-16; a unit whose first byte is 255
-            // ends the name.
+            // Little-endian UTF-16, two bytes a unit; a unit whose first byte is 255 ends the name.
+            // The units are decoded together, so a surrogate pair stays one character.
             for (int i= 0;i < fBuffName.Length / 2 ; i++)
             {
                 if (fBuffName[Pos] == 255) {
                     break;
 
                 }
-                String s = Encoding.Unicode.GetString(fBuffName, Pos, 2);
-              fFullName += s;
                 Pos += 2;
             }
+            fFullName = Encoding.Unicode.GetString(fBuffName, 0, Pos);
             // A blank name falls back to the numeric player ID so every player has a label.
             if (fFullName == String.Empty)
             {

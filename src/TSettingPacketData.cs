@@ -53,9 +53,8 @@ public struct TSettingPacketData {
 			fSignature = ABuffer[aPtr];
 			aPtr += Marshal.SizeOf(fSignature);
 
-			// Only the low byte of this four-byte field is read, but aPtr still moves past all
-			// four bytes.
-			fNumberLanguageGame = ABuffer[aPtr];
+			// Four-byte fields are read whole, in the machine byte order, as in the other packets.
+			fNumberLanguageGame = BitConverter.ToInt32(ABuffer, aPtr);
 			aPtr += Marshal.SizeOf(fNumberLanguageGame);
 			fUrlflag = ABuffer[aPtr];
 			aPtr += Marshal.SizeOf(fUrlflag);
@@ -65,8 +64,7 @@ public struct TSettingPacketData {
 			aPtr += Marshal.SizeOf(fLastGameStatFlag);
 			fActiveCamera = ABuffer[aPtr];
 			aPtr += Marshal.SizeOf(fActiveCamera);
-			// Only the low byte is read here as well, so values above 255 are lost.
-			fTimeChanegPlayerBlock = ABuffer[aPtr];
+			fTimeChanegPlayerBlock = BitConverter.ToInt32(ABuffer, aPtr);
 			aPtr += Marshal.SizeOf(fTimeChanegPlayerBlock);
 
 			Array.ConstrainedCopy(ABuffer, aPtr, fBuffURL, 0, fBuffURL.Length*Marshal.SizeOf(fBuffURL[0]));

@@ -69,6 +69,8 @@ public class WebStream : MonoBehaviour
             stream.Dispose();
             stream = null;
         }
+        // A failed open leaves only the retry routine, which a new open replaces.
+        else if (InetRoutine != null) instance.StopCoroutine(InetRoutine);
 
         StreamWindow = AFrame; 
 
@@ -145,8 +147,11 @@ public class WebStream : MonoBehaviour
                     // Read may return fewer bytes than asked, so each call continues at the offset
                     // already filled. Example: for a 5000-byte frame whose first read returns
                     // 3000, the next read fills from offset 3000 for 2000 bytes. The yield after
-                    // each read keeps the game rendering.
-                    leftToRead -= stream.Read(JpegData, bytesToRead - leftToRead, leftToRead);
+                    // each read keeps the game rendering. A read of 0 bytes means the camera
+                    // closed the link in the middle of the frame.
+                    int bytesRead = stream.Read(JpegData, bytesToRead - leftToRead, leftToRead);
+                    if (bytesRead == 0) throw new EndOfStreamException();
+                    leftToRead -= bytesRead;
                 }
                 catch
                 {
@@ -195,8 +200,7 @@ public class WebStream : MonoBehaviour
 
                 if (line.StartsWith("Content-Length:"))
                     length = Convert.ToInt32(line.Substring("Content-Length:".Length).Trim());
-                else
-                    line = String.Empty;
+                line = String.Empty;
 
                 lineStarted = true;
             }
@@ -220,12 +224,14 @@ public class WebStream : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(timeCheck);
-            WWW www = new WWW("www.google.com");
-            yield return www;
-            if (www.error == null)
+            using (WWW www = new WWW("www.google.com"))
             {
-               WebStream.StartVideo(StreamWindow, sourceURL);
-                yield break;
+                yield return www;
+                if (www.error == null)
+                {
+                   WebStream.StartVideo(StreamWindow, sourceURL);
+                    yield break;
+                }
             }
         }
     }

@@ -134,9 +134,14 @@ public class LinkAndGameTests
     public void NewServerIsDialledOnlyWhileTheLinkIsDown()
     {
         TcpListener first = Listen(), second = Listen();
-        TestScene.Start(port: Port(first));
+        // The saved address refuses: the link never comes up, and a new server is taken.
+        TestScene.Start();
+        TestScene.Step(90);
+        Assert.Equal(TSocketStateConnect.None, SocketUnit.SocketState);
+        SocketUnit.SetServerParams("127.0.0.1", Port(first));
         using TcpClient a = Accept(first, out _);
         first.Stop();
+        Assert.NotNull(a);
         SocketUnit.SetServerParams("127.0.0.1", Port(second));
         TestScene.Step(12 * 60);
         Assert.Equal(TSocketStateConnect.Disconnected, SocketUnit.SocketState);
@@ -180,6 +185,10 @@ public class LinkAndGameTests
         Assert.Contains("3.1.4", Texts("UI"));
         Assert.False(MainScript.OnChangeLayersTable);
         Assert.Equal(3, MainScript.TimeChanegLayers);
+        // An interval of 3 after paging was off turns it back on.
+        Settings(true, TVOutEnumLanguageType.lgENGLISH, 3);
+        TestScene.Step(2);
+        Assert.True(MainScript.OnChangeLayersTable);
 
         TestScene.Start(keepPrefs: true);
         SceneBuilder.StatisticCamera.enabled = true;

@@ -107,14 +107,16 @@ public class ScreenJobsTests
         TestScene.Step();   // OnStateEnter: MoveUp takes the lock
         Assert.True(MovePanelSetting.ButtonLock);
         SceneBuilder.SettingsButton.onClick.Invoke();
+        TestScene.Step(Animator.StateFrames - 1);   // the state still plays
+        SceneBuilder.SettingsButton.onClick.Invoke();
         Assert.Equal("Up", MovePanelSetting.Anim.LastTrigger);
 
-        TestScene.Step();   // OnStateMove: the lock is released
+        TestScene.Step();   // OnStateExit: the lock is released
         Assert.False(MovePanelSetting.ButtonLock);
         SceneBuilder.SettingsButton.onClick.Invoke();
         Assert.Equal("Down", MovePanelSetting.Anim.LastTrigger);
 
-        TestScene.Step(2);
+        TestScene.Step(Animator.StateFrames + 1);
         SceneBuilder.SettingsButton.onClick.Invoke();
         Assert.Equal("Up", MovePanelSetting.Anim.LastTrigger);
     }
@@ -141,8 +143,9 @@ public class ScreenJobsTests
 
     static byte[] Ascii(string s) => Encoding.ASCII.GetBytes(s);
 
-    // One client: reads the GET, answers with the MJPEG parts and closes.
-    static Task ServeMjpeg(TcpListener listener, params byte[][] jpegs) => Task.Run(() =>
+    // One client: reads the GET, answers with the MJPEG parts (another header line after
+    // Content-Length) and closes, leaving the last cut bytes unsent.
+    static Task ServeMjpeg(TcpListener listener, int cut, params byte[][] jpegs) => Task.Run(() =>
     {
         try
         {
@@ -160,11 +163,11 @@ public class ScreenJobsTests
             reply.Write(Ascii("HTTP/1.1 200 OK\r\nContent-Type: multipart/x-mixed-replace;boundary=b\r\n\r\n"));
             foreach (byte[] jpeg in jpegs)
             {
-                reply.Write(Ascii("--b\r\nContent-Type: image/jpeg\r\nContent-Length: " + jpeg.Length + "\r\n\r\n"));
+                reply.Write(Ascii("--b\r\nContent-Type: image/jpeg\r\nContent-Length: " + jpeg.Length + "\r\nX-Frame: 1\r\n\r\n"));
                 reply.Write(jpeg);
                 reply.Write(Ascii("\r\n"));
             }
-            s.Write(reply.ToArray());
+            s.Write(reply.ToArray(), 0, (int)reply.Length - cut);
         }
         catch (Exception) { }
     });
@@ -178,7 +181,7 @@ public class ScreenJobsTests
         listener.Start();
         try
         {
-            Task server = ServeMjpeg(listener, first, second);
+            Task server = ServeMjpeg(listener, 0, first, second);
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             Assert.True(WebStream.StartVideo(SceneBuilder.StreamWindow, "http://127.0.0.1:" + port + "/video"));
 
@@ -189,6 +192,25 @@ public class ScreenJobsTests
             Assert.True(Shows(second));
             Assert.Contains("[" + window.material.mainTexture.name + "]", TestScene.Screen);
             Assert.True(server.Wait(5000));
+        }
+        finally { listener.Stop(); }
+    }
+
+    [Fact]
+    public void CameraStreamCutInsideAFrameShowsNoVideo()
+    {
+        TestScene.Start();
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            // 6 of the frame's 10 bytes arrive, then the camera closes.
+            Task server = ServeMjpeg(listener, 6, new byte[] { 0xFF, 0xD8, 1, 2, 3, 4, 5, 6, 0xFF, 0xD9 });
+            Assert.True(WebStream.StartVideo(SceneBuilder.StreamWindow, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/video"));
+            Material window = SceneBuilder.StreamWindow.GetComponent<MeshRenderer>().material;
+            for (int i = 0; i < 300 && window.mainTexture?.name != "NoVideo"; i++)
+                TestScene.Step();
+            Assert.Equal("NoVideo", window.mainTexture?.name);
         }
         finally { listener.Stop(); }
     }

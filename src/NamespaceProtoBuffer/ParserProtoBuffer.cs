@@ -328,8 +328,9 @@ namespace NamespaceProtoBuffer
             System.Buffer.BlockCopy(AData, 0, ReceiveBuffer, ReceiveBufferSize, ADataSize);
             ReceiveBufferSize = ReceiveBufferSize + ADataSize;
 
-            // The loop waits for at least two bytes, the size of a header, before reading one.
-            while (ReceiveBufferSize - StartBufferPosition >= sizeof(byte) * 2)
+            // The loop waits for at least two bytes, the size of a header, before reading one; a
+            // header already read only waits for its payload, which may be a single byte.
+            while (IsParsedHeader || ReceiveBufferSize - StartBufferPosition >= sizeof(byte) * 2)
             {
                 if (IsParsedHeader == false)
                     IsParsedHeader = ParsedHeader();

@@ -82,7 +82,7 @@ namespace UnityEngine
                         try
                         {
                             if (e.enter) b.OnStateEnter(e.animator, default, 0);
-                            else b.OnStateMove(e.animator, default, 0);
+                            else b.OnStateExit(e.animator, default, 0);
                         }
                         catch (Exception x) { Debug.Log(x); }
                 }

@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -91,9 +92,10 @@ namespace UnityEngine
     }
 
     // A real HTTP GET on a background task; a coroutine that yields it waits until isDone.
-    public class WWW
+    public class WWW : IDisposable
     {
         static HttpClient client;
+        readonly CancellationTokenSource cancel = new CancellationTokenSource();
         volatile bool done;
         public string url { get; }
         public bool isDone => done;
@@ -116,7 +118,7 @@ namespace UnityEngine
             {
                 try
                 {
-                    HttpResponseMessage r = await client.GetAsync(url);
+                    HttpResponseMessage r = await client.GetAsync(url, cancel.Token);
                     bytes = await r.Content.ReadAsByteArrayAsync();
                     if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
@@ -124,6 +126,9 @@ namespace UnityEngine
                 done = true;
             });
         }
+
+        // Cancels a request still running.
+        public void Dispose() => cancel.Cancel();
     }
 
     public class SerializeField : Attribute { }

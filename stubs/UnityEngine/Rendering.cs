@@ -98,7 +98,7 @@ namespace UnityEngine
     public class StateMachineBehaviour : Object
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class Animator : Behaviour
@@ -106,12 +106,15 @@ namespace UnityEngine
         public List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
         public string LastTrigger;
 
-        // The behaviours get OnStateEnter next frame and OnStateMove the frame after.
+        // No clips here: a triggered state plays for StateFrames frames (half a second at 60 fps).
+        public const int StateFrames = 30;
+
+        // The behaviours get OnStateEnter next frame and OnStateExit when the state has played.
         public void SetTrigger(string name)
         {
             LastTrigger = name;
             EngineHost.AnimatorEvents.Add((this, EngineHost.Frame + 1, true));
-            EngineHost.AnimatorEvents.Add((this, EngineHost.Frame + 2, false));
+            EngineHost.AnimatorEvents.Add((this, EngineHost.Frame + 1 + StateFrames, false));
         }
     }
 
