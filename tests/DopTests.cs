@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 12: the arena's extra devices on the DOP camera.
+/// The arena's extra devices on the DOP camera.
 /// </summary>
 public class DopTests
 {

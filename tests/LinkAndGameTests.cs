@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-7: link, switching server, timer, settings, game state, game info and teams.
+/// Link, switching server, timer, settings, game state, game info and teams.
 /// </summary>
 public class LinkAndGameTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 8: player cards on the game camera and results-table lines on the statistic camera.
+/// Player cards on the game camera and results-table lines on the statistic camera.
 /// </summary>
 public class PlayersTests
 {

@@ -11,9 +11,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9, 10, 11, 13, 14 and 15: chat, view, last-game frame, settings panel, header line, camera stream.
+/// Chat, view, last-game frame, settings panel, header line, camera stream.
 /// </summary>
-public class ScreenJobsTests
+public class ScreenTests
 {
     static TVOutPlayerInfoForChat Who(string name, TVOutEnumCommandType team) => new TVOutPlayerInfoForChat { player_name = name, player_command = team };
 
