@@ -778,7 +778,7 @@ public class MainScript : MonoBehaviour
 		TranslateWord(LanguageType);
 
 		// сброс ухода монитора в спящий режим
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}  
 
 
@@ -787,8 +787,7 @@ public class MainScript : MonoBehaviour
 	// сброс ухода монитора в спящий режим
 	void OnDestroy()
 	{
-		// -2 is SleepTimeout.SystemSetting, which gives sleep control back to the OS.
-		Screen.sleepTimeout = -2;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
 

@@ -217,7 +217,7 @@ public class ManagerCommands : MonoBehaviour
         {
             // 11111 in place means "no value" and is skipped, but SetPositionBlockCommandsByPlace
             // still runs afterwards and re-lays the blocks with their current places.
-            if (kol.CommandType == tvout_CommandPlace.command_type && tvout_CommandPlace.place != 11111)
+            if (kol.CommandType == tvout_CommandPlace.command_type && tvout_CommandPlace.place != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT)
             {
                 kol.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(tvout_CommandPlace.place);
                 kol.Place = tvout_CommandPlace.place;
@@ -620,7 +620,7 @@ public class ManagerCommands : MonoBehaviour
         {
             // 11111 in any field means "leave unchanged", so partial updates keep the values
             // already shown. CommandScore_int is updated only together with the score text.
-            if (CommandStatistic.score != 11111) kol.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
+            if (CommandStatistic.score != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) kol.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
         }
 
         IEnumerable<CommandBlockStatistic> statisticBlocks =
@@ -629,13 +629,13 @@ public class ManagerCommands : MonoBehaviour
         select t;
         foreach (var kol in statisticBlocks)
         {
-            if (CommandStatistic.score != 11111)
+            if (CommandStatistic.score != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT)
             {
                 kol.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
                 kol.CommandScore_int = CommandStatistic.score;
             }
-            if (CommandStatistic.count_win_team != 11111) kol.CountWinCup.GetComponent<TextMesh>().text = CommandStatistic.count_win_team.ToString();
-            if (CommandStatistic.count_destroy_base != 11111) kol.CountDestroyBase.GetComponent<TextMesh>().text = CommandStatistic.count_destroy_base.ToString();
+            if (CommandStatistic.count_win_team != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) kol.CountWinCup.GetComponent<TextMesh>().text = CommandStatistic.count_win_team.ToString();
+            if (CommandStatistic.count_destroy_base != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) kol.CountDestroyBase.GetComponent<TextMesh>().text = CommandStatistic.count_destroy_base.ToString();
         }
     }
 
@@ -655,7 +655,7 @@ public class ManagerCommands : MonoBehaviour
 
         // A name equal to "none" leaves the previous text in place. Only the presence flag is
         // cleared for that team.
-        if (GameInfo.command_red_name != "none")
+        if (GameInfo.command_red_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
             IEnumerable<CommandBlockGame> commandRedBlocks =
             from t in ListCommandGameBlockCommands
@@ -683,7 +683,7 @@ public class ManagerCommands : MonoBehaviour
             }
         }
 
-        if (GameInfo.command_blue_name != "none")
+        if (GameInfo.command_blue_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
             IEnumerable<CommandBlockGame> commandRedBlocks =
             from t in ListCommandGameBlockCommands
@@ -708,7 +708,7 @@ public class ManagerCommands : MonoBehaviour
             }
         }
 
-        if (GameInfo.command_yellow_name != "none")
+        if (GameInfo.command_yellow_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
             IEnumerable<CommandBlockGame> commandRedBlocks =
             from t in ListCommandGameBlockCommands
@@ -733,7 +733,7 @@ public class ManagerCommands : MonoBehaviour
             }
         }
 
-        if (GameInfo.command_green_name != "none")
+        if (GameInfo.command_green_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
             IEnumerable<CommandBlockGame> commandRedBlocks =
             from t in ListCommandGameBlockCommands

@@ -147,7 +147,7 @@ public class SocketUnit : MonoBehaviour
                         // len above 255.
                         int len = 2 + (int)memHello.Length;
 
-                        buffW[0] = 26;
+                        buffW[0] = ParserProtoBuffer.CMD_HELLO;
                         buffW[1] = (Byte)memHello.Length;
 
                         memHello.Read(buffW, 2, (int)memHello.Length);
@@ -238,8 +238,7 @@ public class SocketUnit : MonoBehaviour
                         memPing.Position = 0;
                         int len = 2 + (int)memPing.Length;
 
-                        // Type byte 1 marks a ping, and the hello uses 26.
-                        buffW[0] = 1;
+                        buffW[0] = ParserProtoBuffer.CMD_PING;
                         buffW[1] = (Byte)memPing.Length;
 
                         memPing.Read(buffW, 2, (int)memPing.Length);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Time, Debug, PlayerPrefs, Screen, SystemInfo, Application, Resources, WWW and attributes.
+// Stand-in for the Unity engine: Time, Debug, PlayerPrefs, Screen, SleepTimeout, SystemInfo, Application, Resources, WWW and attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -58,6 +58,12 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
     }
 
     public static class SystemInfo
