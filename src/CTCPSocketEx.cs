@@ -70,7 +70,7 @@ public class TCPSocketEx : MonoBehaviour {
 	public int ServerPort { get; set; }
 	public Socket Socket { get; set; }
 
-	private byte[] _recieveBuffer = new byte[2048];
+	private byte[] _receiveBuffer = new byte[2048];
 	private TPlayerPacketData PlayerPacketData = new TPlayerPacketData();
 	private TServerPacketData ServerPacketData = new TServerPacketData();
 	private TTimerPacketData TimerPacketData = new TTimerPacketData();
@@ -121,7 +121,7 @@ public class TCPSocketEx : MonoBehaviour {
 			// ten-second pause before the next attempt.
 			TcpSocketDisconnect(false);
 			DoDebugText("Busy Timer Reconnect 1");
-			DoStatusSockectTCP("Disconnected", TSocketStateConnect.Disconnected);
+			DoStatusSocketTCP("Disconnected", TSocketStateConnect.Disconnected);
 			BusyTimerStop();
 			DoDebugText("Busy Timer Reconnect 2");
 			ReconnectTimerStart();
@@ -234,7 +234,7 @@ public class TCPSocketEx : MonoBehaviour {
 	/// <summary>
 	/// Also records the state in SocketState under the same lock as the queue.
 	/// </summary>
-	public void DoStatusSockectTCP(string AStateText, TSocketStateConnect ASocketStateConnect = TSocketStateConnect.None) {
+	public void DoStatusSocketTCP(string AStateText, TSocketStateConnect ASocketStateConnect = TSocketStateConnect.None) {
 		lock (CriticalSection) {
 			TPacketPoll aPacketPoll = new TPacketPoll();
 			aPacketPoll.TypePacketPoll = TTypePacketPoll.tppTCPState;
@@ -392,7 +392,7 @@ public class TCPSocketEx : MonoBehaviour {
 			}
 		}
 		ClearVarBuffer();
-		DoStatusSockectTCP("Disconnect", TSocketStateConnect.Disconnected);
+		DoStatusSocketTCP("Disconnect", TSocketStateConnect.Disconnected);
 		if (AReconnect) {
 			TcpSocketConnect();
 		}
@@ -405,13 +405,13 @@ public class TCPSocketEx : MonoBehaviour {
 	private void OnConnectionToServerCompleted(object sender, SocketAsyncEventArgs e) {
 		if (e.SocketError != SocketError.Success) {
 			DoDebugText("CONNECTION FAILED!");
-			DoStatusSockectTCP("Disconnected", TSocketStateConnect.Disconnected);
+			DoStatusSocketTCP("Disconnected", TSocketStateConnect.Disconnected);
 			BusyTimerStop();
 			ReconnectTimerStart();
 		}
 		else {
-			DoStatusSockectTCP("Connected", TSocketStateConnect.Connected);
-			Socket.BeginReceive(_recieveBuffer, 0, _recieveBuffer.Length, SocketFlags.None, ReceiveCallback, Socket);
+			DoStatusSocketTCP("Connected", TSocketStateConnect.Connected);
+			Socket.BeginReceive(_receiveBuffer, 0, _receiveBuffer.Length, SocketFlags.None, ReceiveCallback, Socket);
 		}
 	}
 
@@ -446,13 +446,13 @@ public class TCPSocketEx : MonoBehaviour {
 		// The data is copied out of the receive buffer because that buffer is reused by the next
 		// BeginReceive.
 		var packet = new byte[size];
-		Buffer.BlockCopy(_recieveBuffer, 0, packet, 0, size);
+		Buffer.BlockCopy(_receiveBuffer, 0, packet, 0, size);
 
 		ReceiveDataEx(packet, size);
 
 		// Listen for more data (recursive call)
 		try {
-			aSocket.BeginReceive(_recieveBuffer, 0, _recieveBuffer.Length, SocketFlags.None, ReceiveCallback, aSocket);
+			aSocket.BeginReceive(_receiveBuffer, 0, _receiveBuffer.Length, SocketFlags.None, ReceiveCallback, aSocket);
 		} catch (ObjectDisposedException) {
 			// Closed by TcpSocketDisconnect meanwhile: this link's receive loop ends.
 		}
@@ -541,7 +541,7 @@ public class TCPSocketEx : MonoBehaviour {
 							SignatureIden = 0;
 							PacketBuffer.Dispose();
 							PacketBuffer = null;
-							DoStatusSockectTCP("Not detect packet", TSocketStateConnect.None);
+							DoStatusSocketTCP("Not detect packet", TSocketStateConnect.None);
 							// The unknown byte is skipped and the next one read as a signature.
 							continue;
 						}
@@ -630,10 +630,10 @@ public class TCPSocketEx : MonoBehaviour {
 			else {
 				// Невозможная ситуация когда ARecBuffer.Length = 0, тогда переинициализируем буфер
 				SignatureIden = 0;
-				DoStatusSockectTCP("Invalide packet", TSocketStateConnect.None);
+				DoStatusSocketTCP("Invalide packet", TSocketStateConnect.None);
 			}
 		} catch (Exception e) {
-			DoStatusSockectTCP("Erorr receive data: " + e.Message.ToString(), TSocketStateConnect.None);
+			DoStatusSocketTCP("Erorr receive data: " + e.Message.ToString(), TSocketStateConnect.None);
 			// Only the broken packet is dropped; the status and the packets already queued stay.
 			SignatureIden = 0;
 		}

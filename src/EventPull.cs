@@ -34,7 +34,7 @@ public class EventPull
     public TVOutDopStatistic TVout_DopStatistic;
     public TVOutDopState TVout_DopState;
     public TVOutDopCaptureColorTeam TVout_DopCaptureColorTeam;
-    public TVOutDopTeamWiner TVuot_DopTeamWinner;
+    public TVOutDopTeamWiner TVout_DopTeamWinner;
     public TVOutCommandPlace TVout_CommandPlace;
     public TVOutPlayerPlace TVout_PlayerPlace;
     public TVOutChangePlayerName TVout_ChangePlayerName;

@@ -179,7 +179,7 @@ public class MainScript : MonoBehaviour
 	/// Seconds between automatic layer switches. Zero from settings is stored as 3 and turns
 	/// switching off through OnChangeLayersTable.
 	/// </summary>
-	public static int TimeChanegLayers;
+	public static int TimeChangeLayers;
 
 
 	// количество лок-строк в игровом сервер-чате в зависимости от количества доп лок-строк
@@ -572,20 +572,20 @@ public class MainScript : MonoBehaviour
 		
 		// если смена мониторов меняется
 		// While switching is off, any interval counts as a change, so 3 can turn it back on.
-		if (TimeChanegLayers != tvout_Settings.time_auto_change_players || OnChangeLayersTable == false)
+		if (TimeChangeLayers != tvout_Settings.time_auto_change_players || OnChangeLayersTable == false)
 		{
-			TimeChanegLayers = tvout_Settings.time_auto_change_players;
+			TimeChangeLayers = tvout_Settings.time_auto_change_players;
 			
-			if (TimeChanegLayers == 0)
+			if (TimeChangeLayers == 0)
 			{
-				TimeChanegLayers = 3;
+				TimeChangeLayers = 3;
 				PlayerPrefs.SetInt("TimeChanegLayers", 3);
 
 				OnChangeLayersTable = false;
 			}
 			else
 			{
-				PlayerPrefs.SetInt("TimeChanegLayers", TimeChanegLayers);
+				PlayerPrefs.SetInt("TimeChanegLayers", TimeChangeLayers);
 				OnChangeLayersTable = true;
 			}
 
@@ -754,7 +754,7 @@ public class MainScript : MonoBehaviour
 		
 		
 		// обнуление на случай выключения арены без перемещения блока
-		TimeChanegLayers = PlayerPrefs.GetInt("TimeChanegLayers", 5);
+		TimeChangeLayers = PlayerPrefs.GetInt("TimeChanegLayers", 5);
 		
 		
 		// Subscribes to static events. They are never unsubscribed, so a second instance or a

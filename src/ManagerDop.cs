@@ -109,7 +109,7 @@ public class ManagerDop : MonoBehaviour
         while (true)
         {
             DOP_Camera.cullingMask = 1 << (DopFirstLayer + page);
-            yield return new WaitForSeconds(MainScript.TimeChanegLayers);
+            yield return new WaitForSeconds(MainScript.TimeChangeLayers);
             // Pages turn only while the devices overflow one page and auto paging is on.
             page = MainScript.OnChangeLayersTable && (page + 1) * PageSize < ListDops.Count ? page + 1 : 0;
         }
@@ -289,7 +289,7 @@ public class ManagerDop : MonoBehaviour
         }
     }
 
-    public static void ReaciveDopWinnerTeam(TVOutDopTeamWiner DopWinner)
+    public static void ReceiveDopWinnerTeam(TVOutDopTeamWiner DopWinner)
     {
         TVOutEnumCommandType team = TeamByColor(DopWinner.color_team);
         foreach (DOP dop in FindDops(DopWinner.dop_info))

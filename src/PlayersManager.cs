@@ -264,7 +264,7 @@ public class PlayersManager : MonoBehaviour
         {
             ShowPage(MainScript.CameraGame, CardPage);
             ShowPage(MainScript.CameraStatistic, LinePage);
-            yield return new WaitForSeconds(MainScript.TimeChanegLayers);
+            yield return new WaitForSeconds(MainScript.TimeChangeLayers);
             CardPage = (CardPage + 1) % CardPages;
             LinePage = MainScript.OnChangeLayersTable ? (LinePage + 1) % LinePages : 0;
         }

@@ -80,7 +80,7 @@ public class PullListManager : MonoBehaviour
     /// AStateText is not stored in the queued item. Only the enum reaches MainScript, and it
     /// defaults to None when omitted.
     /// </summary>
-    public static void StatusSockectTCP(string AStateText, TSocketStateConnect ASocketStateConnect = TSocketStateConnect.None)
+    public static void StatusSocketTCP(string AStateText, TSocketStateConnect ASocketStateConnect = TSocketStateConnect.None)
     {
         EventPull pullEvent = new EventPull();
         pullEvent.pullMessag = PullMessag.StateSocket;
@@ -248,11 +248,11 @@ public class PullListManager : MonoBehaviour
         PullEventList.Add(pullEvent);
     }
 
-    public static void DOPTeamWinner(TVOutDopTeamWiner tvuot_DopTeamWinner)
+    public static void DOPTeamWinner(TVOutDopTeamWiner tvout_DopTeamWinner)
     {
         EventPull pullEvent = new EventPull();
         pullEvent.pullMessag = PullMessag.DopTeamWinner;
-        pullEvent.TVuot_DopTeamWinner = tvuot_DopTeamWinner;
+        pullEvent.TVout_DopTeamWinner = tvout_DopTeamWinner;
         PullEventList.Add(pullEvent);
     }
 
@@ -410,7 +410,7 @@ public class PullListManager : MonoBehaviour
                         }
                         case PullMessag.DopTeamWinner:
                             {
-                                ManagerDop.ReaciveDopWinnerTeam(pullEvent.TVuot_DopTeamWinner);
+                                ManagerDop.ReceiveDopWinnerTeam(pullEvent.TVout_DopTeamWinner);
                                 break;
                             }
 						case PullMessag.CommandPlace:

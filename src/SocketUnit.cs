@@ -72,7 +72,7 @@ public class SocketUnit : MonoBehaviour
     /// </summary>
     static IEnumerator ServerConnect()
     {
-        byte[] RecieveBuffer = new byte[1024 * 8];
+        byte[] ReceiveBuffer = new byte[1024 * 8];
 
         string stHost = ServerHost;
         int iPort = ServerPort;
@@ -114,7 +114,7 @@ public class SocketUnit : MonoBehaviour
                         // frame of the new one.
                         ParserProtoBuffer.ClearBuffer();
 
-                        PullListManager.StatusSockectTCP("Connected", TSocketStateConnect.Connected);
+                        PullListManager.StatusSocketTCP("Connected", TSocketStateConnect.Connected);
 
 
 
@@ -161,7 +161,7 @@ public class SocketUnit : MonoBehaviour
                               Soc.Close();
                               Soc = null;
 
-                              PullListManager.StatusSockectTCP("Disconnect", TSocketStateConnect.Disconnected);
+                              PullListManager.StatusSocketTCP("Disconnect", TSocketStateConnect.Disconnected);
                           }
 
                         
@@ -209,16 +209,16 @@ public class SocketUnit : MonoBehaviour
                     {
                         iEventDataTime = Time.time + DEFAULT_CONNECT_TIMEOUT;
 
-                        int RecieveBufferSize = Soc.Receive(RecieveBuffer, 0, RecieveBuffer.Length, SocketFlags.None);
+                        int ReceiveBufferSize = Soc.Receive(ReceiveBuffer, 0, ReceiveBuffer.Length, SocketFlags.None);
 
 
-                        if (RecieveBufferSize != 0)
+                        if (ReceiveBufferSize != 0)
                         {
                             Debug.Log("receive data");
 
                             // Received bytes may hold partial or several frames, and splitting
                             // them is left to the parser's buffer.
-                            ParserProtoBuffer.AddToBuffer(RecieveBuffer, RecieveBufferSize);
+                            ParserProtoBuffer.AddToBuffer(ReceiveBuffer, ReceiveBufferSize);
                         }
                     }
 
@@ -252,7 +252,7 @@ public class SocketUnit : MonoBehaviour
                             Soc.Close();
                             Soc = null;
 
-                            PullListManager.StatusSockectTCP("Disconnect", TSocketStateConnect.Disconnected);
+                            PullListManager.StatusSocketTCP("Disconnect", TSocketStateConnect.Disconnected);
                         }
 
 
@@ -278,7 +278,7 @@ public class SocketUnit : MonoBehaviour
                         Soc.Close();
                         Soc = null;
 
-                        PullListManager.StatusSockectTCP("Disconnect", TSocketStateConnect.Disconnected);
+                        PullListManager.StatusSocketTCP("Disconnect", TSocketStateConnect.Disconnected);
                     }
 
                 }
@@ -287,7 +287,7 @@ public class SocketUnit : MonoBehaviour
                     if (Soc != null) Soc.Close();
                     Soc = null;
 
-                    PullListManager.StatusSockectTCP("Disconnect", TSocketStateConnect.Disconnected);
+                    PullListManager.StatusSocketTCP("Disconnect", TSocketStateConnect.Disconnected);
                     Debug.Log("Client disconnect");
                 }
             }

@@ -31,7 +31,7 @@ public class TMyPlayerList
     public void Init()
     {
         Init_DoFullAlignTimerTick();
-        Init_TimeChanegLayers();
+        Init_TimeChangeLayers();
     }
 
     public void Init_DoFullAlignTimerTick()
@@ -39,10 +39,10 @@ public class TMyPlayerList
         MyTimers.DeleteTimer("DoFullAlignTimerTick");
         MyTimers.AddTimer("DoFullAlignTimerTick", 3.0f, new TOnTimerTick(DoFullAlignTimerTick), new TOnTimerState(DoFullAlignTimerState));
     }
-    public void Init_TimeChanegLayers()
+    public void Init_TimeChangeLayers()
     {
         MyTimers.DeleteTimer("TimeChanegLayers");
-        MyTimers.AddTimer("TimeChanegLayers", MainScript.TimeChanegLayers, new TOnTimerTick(DoChangeLayerTimerTick), new TOnTimerState(DoChangeLayerTimerState));
+        MyTimers.AddTimer("TimeChanegLayers", MainScript.TimeChangeLayers, new TOnTimerTick(DoChangeLayerTimerTick), new TOnTimerState(DoChangeLayerTimerState));
     }
 
 

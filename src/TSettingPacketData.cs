@@ -15,7 +15,7 @@ public struct TSettingPacketData {
 	public byte fTimerFlag;			// Флаг использование таймера при игре
 	public byte fLastGameStatFlag;	// Флаг использования окна последней статистики игры
 	public byte fActiveCamera;		// Активная камера на экране разделенным на четверти
-	public int fTimeChanegPlayerBlock; // Текущая активная камера крупным квадратом
+	public int fTimeChangePlayerBlock; // Текущая активная камера крупным квадратом
 
 	public string fFullURL;			// Преобразованная ссылка
 	private byte[] fBuffURL;		// Буфер ссылки 255*2 = 510
@@ -41,7 +41,7 @@ public struct TSettingPacketData {
 				Marshal.SizeOf(fTimerFlag) +
 				Marshal.SizeOf(fLastGameStatFlag) +
 				Marshal.SizeOf(fActiveCamera) +
-				Marshal.SizeOf(fTimeChanegPlayerBlock) +
+				Marshal.SizeOf(fTimeChangePlayerBlock) +
 				fBuffURL.Length*Marshal.SizeOf(fBuffURL[0]));
 	}
 
@@ -64,8 +64,8 @@ public struct TSettingPacketData {
 			aPtr += Marshal.SizeOf(fLastGameStatFlag);
 			fActiveCamera = ABuffer[aPtr];
 			aPtr += Marshal.SizeOf(fActiveCamera);
-			fTimeChanegPlayerBlock = BitConverter.ToInt32(ABuffer, aPtr);
-			aPtr += Marshal.SizeOf(fTimeChanegPlayerBlock);
+			fTimeChangePlayerBlock = BitConverter.ToInt32(ABuffer, aPtr);
+			aPtr += Marshal.SizeOf(fTimeChangePlayerBlock);
 
 			Array.ConstrainedCopy(ABuffer, aPtr, fBuffURL, 0, fBuffURL.Length*Marshal.SizeOf(fBuffURL[0]));
 			fFullURL = string.Empty;

@@ -84,15 +84,15 @@ public class DopTests
         Assert.Equal(8, names().Count);
         Assert.DoesNotContain(last, names());
 
-        TestScene.Step(1, MainScript.TimeChanegLayers);
+        TestScene.Step(1, MainScript.TimeChangeLayers);
         Assert.Equal(new[] { last }, names());
-        TestScene.Step(1, MainScript.TimeChanegLayers);
+        TestScene.Step(1, MainScript.TimeChangeLayers);
         Assert.Contains(first, names());
 
         // An interval of 0 turns paging off: the first page stays.
         TestScene.Send(ParserProtoBuffer.CMD_SETTINGS, new TVOutSettings { current_language = MainScript.LanguageType, time_auto_change_players = 0 });
         TestScene.Step(2);
-        TestScene.Step(1, MainScript.TimeChanegLayers);
+        TestScene.Step(1, MainScript.TimeChangeLayers);
         Assert.Contains(first, names());
     }
 

@@ -157,7 +157,7 @@ public class LinkAndGameTests
     public void TimerShowsMinutesAndSecondsUnlessSettingsHideIt()
     {
         TestScene.Start();
-        PullListManager.StatusSockectTCP("Connected", TSocketStateConnect.Connected);
+        PullListManager.StatusSocketTCP("Connected", TSocketStateConnect.Connected);
         TestScene.Send(CMD_TIMER, new TVOutTimer { current_second = 125 });
         TestScene.Step(150);
         Assert.Contains("02:05", Texts("CameraGame"));
@@ -184,7 +184,7 @@ public class LinkAndGameTests
         Assert.Contains("Version Arena:", Texts("UI"));
         Assert.Contains("3.1.4", Texts("UI"));
         Assert.False(MainScript.OnChangeLayersTable);
-        Assert.Equal(3, MainScript.TimeChanegLayers);
+        Assert.Equal(3, MainScript.TimeChangeLayers);
         // An interval of 3 after paging was off turns it back on.
         Settings(true, TVOutEnumLanguageType.lgENGLISH, 3);
         TestScene.Step(2);

@@ -66,7 +66,7 @@ public class PlayersTests
         for (int id = 1; id <= 30; id++)
             Add(id, "P" + id.ToString("00"), TVOutEnumCommandType.ctRed);
         TestScene.Step(32);
-        float turn = MainScript.TimeChanegLayers + 0.01f;
+        float turn = MainScript.TimeChangeLayers + 0.01f;
 
         // 12 cards of 0.6 fit under the team card on the game camera (height 9): pages of 12, 12, 6.
         List<string> page1 = Names("CameraGame");
