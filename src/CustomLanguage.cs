@@ -7,9 +7,9 @@ using UnityEngine;
 public class CustomLanguage
 {
     /// <summary>
-    /// Each field backs the property of like name; ScoreName reads fScoresName.
+    /// Each field backs the property of like name.
     /// </summary>
-    private string fScoresName;
+    private string fScoreName;
     private string fVersionTvOutName;
     private string fVersionArenaName;
     private string fPlayerName;
@@ -32,13 +32,13 @@ public class CustomLanguage
     private string fKTSmart;
     private string fBase;
     private string fControlPoint;
-    private string fCapturTime;
-    private string fCapureShots;
+    private string fCaptureTime;
+    private string fCaptureShots;
     private string fCaptureThird;
     private string fTugOfWar;
     private string fFlagUp;
 
-    public string ScoreName { get => fScoresName; set => fScoresName = value; }
+    public string ScoreName { get => fScoreName; set => fScoreName = value; }
     public string VersionTvOutName { get => fVersionTvOutName; set => fVersionTvOutName = value; }
     public string VersionArenaName { get => fVersionArenaName; set => fVersionArenaName = value; }
     public string PlayerName { get => fPlayerName; set => fPlayerName = value; }
@@ -62,8 +62,8 @@ public class CustomLanguage
     public string KTSmart { get => fKTSmart; set => fKTSmart = value; }
     public string Base { get => fBase; set => fBase = value; }
     public string ControlPoint { get => fControlPoint; set => fControlPoint = value; }
-    public string CapturTime { get => fCapturTime; set => fCapturTime = value; }
-    public string CapureShots { get => fCapureShots; set => fCapureShots = value; }
+    public string CaptureTime { get => fCaptureTime; set => fCaptureTime = value; }
+    public string CaptureShots { get => fCaptureShots; set => fCaptureShots = value; }
     public string CaptureThird { get => fCaptureThird; set => fCaptureThird = value; }
     public string TugOfWar { get => fTugOfWar; set => fTugOfWar = value; }
     public string FlagUp { get => fFlagUp; set => fFlagUp = value; }
@@ -74,7 +74,7 @@ public class CustomLanguage
     /// </summary>
     public virtual void Init()
     {
-        fScoresName = "no init";
+        fScoreName = "no init";
         fVersionTvOutName = "no init";
         fVersionArenaName = "no init";
         fPlayerName =  " no init";
@@ -97,8 +97,8 @@ public class CustomLanguage
         fKTSmart = "no init"; 
         fBase = "no init"; 
         fControlPoint = "no init"; 
-        fCapturTime = "no init"; 
-        fCapureShots = "no init"; 
+        fCaptureTime = "no init"; 
+        fCaptureShots = "no init"; 
         fCaptureThird = "no init"; 
         fTugOfWar = "no init"; 
         fFlagUp = "no init"; 
@@ -149,8 +149,8 @@ public class RUSLanguage : CustomLanguage
         this.KTSmart = "СмартКТ"; 
         this.Base = "База"; 
         this.ControlPoint = "Контрольная\nточка";
-        this.CapturTime = "Захват\nна\nвремя"; 
-        this.CapureShots = "Захват\nвыстрелами"; 
+        this.CaptureTime = "Захват\nна\nвремя"; 
+        this.CaptureShots = "Захват\nвыстрелами"; 
         this.CaptureThird = "Тройной\nзахват"; 
         this.TugOfWar = "Перетягивание\nканата"; 
         this.FlagUp = "Поднятие\nфлага"; 
@@ -196,8 +196,8 @@ public class ENGLanguage : CustomLanguage
         this.KTSmart = "DBs";
         this.Base = "Base";
         this.ControlPoint = "Domination\nbox"; 
-        this.CapturTime = "Capture\nby\ntime";
-        this.CapureShots = "Capture\nby\nshots";
+        this.CaptureTime = "Capture\nby\ntime";
+        this.CaptureShots = "Capture\nby\nshots";
         this.CaptureThird = "Triple\nCapture"; 
         this.TugOfWar = "Tug\nof\nwar"; 
         this.FlagUp = "Raise\nthe\nflag";
@@ -241,8 +241,8 @@ public class ESPLanguage : CustomLanguage
         this.KTSmart = "PCs";
         this.Base = "Baza"; 
         this.ControlPoint = "Checkpoint";
-        this.CapturTime = "Captura\nen\ntiempo";
-        this.CapureShots = "Disparos\nde\ncaptura";
+        this.CaptureTime = "Captura\nen\ntiempo";
+        this.CaptureShots = "Disparos\nde\ncaptura";
         this.CaptureThird = "Triple\ncaptura"; 
         this.TugOfWar = "Tira\ny\nafloja"; 
         this.FlagUp = "Izar\nla\nbandera";
@@ -286,8 +286,8 @@ public class FRLanguage : CustomLanguage
         this.KTSmart = "PCs";
         this.Base = "Baza"; 
         this.ControlPoint = "Point\nde\ncontrole";
-        this.CapturTime = "Capture\nde\ntemps"; 
-        this.CapureShots = "Capture\nde\ncapture";
+        this.CaptureTime = "Capture\nde\ntemps"; 
+        this.CaptureShots = "Capture\nde\ncapture";
         this.CaptureThird = "Triple\ncapture"; 
         this.TugOfWar = "Tir\nla\ncorde"; 
         this.FlagUp = "Lever\nle\ndrapeau";
@@ -331,8 +331,8 @@ public class DEULanguage : CustomLanguage
         this.KTSmart = "KPs";
         this.Base = "Baza";
         this.ControlPoint = "Kontrollpunkt";
-        this.CapturTime = "Capture\nauf\nZeit";
-        this.CapureShots = "Capture\nAufnahmen";
+        this.CaptureTime = "Capture\nauf\nZeit";
+        this.CaptureShots = "Capture\nAufnahmen";
         this.CaptureThird = "Triple\ngrip";
         this.TugOfWar = "Seil\nziehen";
         this.FlagUp = "Anhebung\nder\nFlagge";
@@ -376,8 +376,8 @@ public class ITLLanguage : CustomLanguage
         this.KTSmart = "CPs";
         this.Base = "Base";
         this.ControlPoint = "Punto\ndi\nControllo";
-        this.CapturTime = "Cattura\na\nTempo";
-        this.CapureShots = "Cattura\na\nColpi";
+        this.CaptureTime = "Cattura\na\nTempo";
+        this.CaptureShots = "Cattura\na\nColpi";
         this.CaptureThird = "Per\ntre\npersone";
         this.TugOfWar = "Tiro\nalla\nfune"; 
         this.FlagUp = "Cattura\nla\nBandiera";

@@ -457,10 +457,10 @@ public class MainScript : MonoBehaviour
 		
 		
 		// в этой функции будет перебор только для тех команд, которые попадут в сценарий
-		ManagerCommands.CleaAllCommandsData();
+		ManagerCommands.CleanAllCommandsData();
 		ManagerCommands.CommandInScenary(tvout_GameInfo);
 		
-		ManagerDop.CreatListGamingCommans();
+		ManagerDop.CreateListGamingCommands();
 		
 		ManagerDop.CleanAllDopDataAndObject();
 	}
@@ -509,7 +509,7 @@ public class MainScript : MonoBehaviour
 	public static void ResetPlayersStatistic(TVOutResetPlayerStatistic tvout_ResetPlayerStatistic)
 	{	
 		// обновление данных о командах на случай изменения статистики админом до начала игра
-		ManagerCommands.ResetCommandStatisticBeforStart();
+		ManagerCommands.ResetCommandStatisticBeforeStart();
 		
 		PlayersManager.PlayerStatisticReset();
 	}
@@ -591,7 +591,7 @@ public class MainScript : MonoBehaviour
 
 			
 			// данные только для игрокиов
-			PlayersManager.RestartCoroutinChangeLayersForPlayers();
+			PlayersManager.RestartCoroutineChangeLayersForPlayers();
 			// данные только для DOP информации
 			ManagerDop.RestartCorutines();
 		}
@@ -653,7 +653,7 @@ public class MainScript : MonoBehaviour
 			}
 		}
 		
-		ManagerFrameLastGameStat.ShowCommandFramLastGameStatistic(CommandFrameLastGameStatRed, CommandFrameLastGameStatBlue, CommandFrameLastGameStatGreen, CommandFrameLastGameStatYellow);
+		ManagerFrameLastGameStat.ShowCommandFrameLastGameStatistic(CommandFrameLastGameStatRed, CommandFrameLastGameStatBlue, CommandFrameLastGameStatGreen, CommandFrameLastGameStatYellow);
 	}	
 	
 	

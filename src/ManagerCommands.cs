@@ -109,16 +109,17 @@ public class ManagerCommands : MonoBehaviour
     public Sprite BlockCommandStatisticFrameYellow;         //Желтый скин фона блока статистики
     public Sprite BlockCommandStatisticFrameGreen;          //Зеленый скин фона блока статистики
 
+    // The inspector names keep their Cyrillic с in Plaсe: the scene's saved fields are named so.
     public Sprite OrigBlockCommandStatisticPlaсe1;     //Баннер места
     public Sprite OrigBlockCommandStatisticPlaсe2;     //Баннер места
     public Sprite OrigBlockCommandStatisticPlaсe3;     //Баннер места
     public Sprite OrigBlockCommandStatisticPlaсe4;     //Баннер места
     public Sprite OrigBlockCommandStatisticNotPlace;   //Баннер места
 
-    public static Sprite BlockCommandStatisticPlaсe1;     //Баннер места
-    public static Sprite BlockCommandStatisticPlaсe2;     //Баннер места
-    public static Sprite BlockCommandStatisticPlaсe3;     //Баннер места
-    public static Sprite BlockCommandStatisticPlaсe4;     //Баннер места
+    public static Sprite BlockCommandStatisticPlace1;     //Баннер места
+    public static Sprite BlockCommandStatisticPlace2;     //Баннер места
+    public static Sprite BlockCommandStatisticPlace3;     //Баннер места
+    public static Sprite BlockCommandStatisticPlace4;     //Баннер места
     public static Sprite BlockCommandStatisticNotPlace;   //Баннер места
 
     public Sprite BlockCommandStatisticLineRedVer;          //Сасиска между блоками 
@@ -143,10 +144,10 @@ public class ManagerCommands : MonoBehaviour
         // before any static method here runs.
         instance = this;
 
-        BlockCommandStatisticPlaсe1 = OrigBlockCommandStatisticPlaсe1;
-        BlockCommandStatisticPlaсe2 = OrigBlockCommandStatisticPlaсe2;
-        BlockCommandStatisticPlaсe3 = OrigBlockCommandStatisticPlaсe3;
-        BlockCommandStatisticPlaсe4 = OrigBlockCommandStatisticPlaсe4;
+        BlockCommandStatisticPlace1 = OrigBlockCommandStatisticPlaсe1;
+        BlockCommandStatisticPlace2 = OrigBlockCommandStatisticPlaсe2;
+        BlockCommandStatisticPlace3 = OrigBlockCommandStatisticPlaсe3;
+        BlockCommandStatisticPlace4 = OrigBlockCommandStatisticPlaсe4;
         BlockCommandStatisticNotPlace = OrigBlockCommandStatisticNotPlace;
     }
 
@@ -460,7 +461,7 @@ public class ManagerCommands : MonoBehaviour
     }
 
     //Очищает всю Эдектронную Информационную табличку
-    public static void CleaAllCommandsData()
+    public static void CleanAllCommandsData()
     {
         foreach (var kol in ListCommandGameBlockCommands)
         {
@@ -592,7 +593,7 @@ public class ManagerCommands : MonoBehaviour
     }
 
     //Сброс статистики командных очков перед игрой
-    public static void ResetCommandStatisticBeforStart()
+    public static void ResetCommandStatisticBeforeStart()
     {
         foreach (var kol in ListCommandGameBlockCommands)
         {
@@ -764,13 +765,13 @@ public class ManagerCommands : MonoBehaviour
     public static Sprite GetCommandPlaceSprite(int iCommandIndex)
     {
         if (iCommandIndex == 1)
-            return BlockCommandStatisticPlaсe1;
+            return BlockCommandStatisticPlace1;
         else if (iCommandIndex == 2)
-            return BlockCommandStatisticPlaсe2;
+            return BlockCommandStatisticPlace2;
         else if (iCommandIndex == 3)
-            return BlockCommandStatisticPlaсe3;
+            return BlockCommandStatisticPlace3;
         else if (iCommandIndex == 4)
-            return BlockCommandStatisticPlaсe4;
+            return BlockCommandStatisticPlace4;
         else return BlockCommandStatisticNotPlace;
     }
 }

@@ -74,7 +74,7 @@ public class ManagerDop : MonoBehaviour
         SliderGreen = OrigSliderGreen;
     }
 
-    public static void CreatListGamingCommans()
+    public static void CreateListGamingCommands()
     {
         ListGamingCommands.Clear();
         foreach (var kol in ManagerCommands.ListCommandGameBlockCommands)
@@ -128,14 +128,14 @@ public class ManagerDop : MonoBehaviour
                 KTSmart_CaptureTime time = new KTSmart_CaptureTime { FirstCommandTime = Child(obj, "FirstCommandTime"), SecondCommandTime = Child(obj, "SecondCommandTime"), ThirdCommandTime = Child(obj, "ThirdCommandTime"), FourthCommandTime = Child(obj, "FourthCommandTime") };
                 time.FillListSliders(Child(obj, "FirstSlider"), Child(obj, "SecondSlider"), Child(obj, "ThirdSlider"), Child(obj, "FourthSlider"), ListGamingCommands);
                 kts = time;
-                regim = lang.CapturTime;
+                regim = lang.CaptureTime;
                 break;
             case TVOutEnumKTSmartType.ktstCaptureByShot:
                 obj = Instantiate(PrefabKTSmart_CaptureShots);
                 KTSmart_CaptureShots shots = new KTSmart_CaptureShots { FirstCommandShots = Child(obj, "FirstCommandShots"), SecondCommandShots = Child(obj, "SecondCommandShots"), ThirdCommandShots = Child(obj, "ThirdCommandShots"), FourthCommandShots = Child(obj, "FourthCommandShots") };
                 shots.FillListSliders(Child(obj, "FirstSlider"), Child(obj, "SecondSlider"), Child(obj, "ThirdSlider"), Child(obj, "FourthSlider"), ListGamingCommands);
                 kts = shots;
-                regim = lang.CapureShots;
+                regim = lang.CaptureShots;
                 break;
             case TVOutEnumKTSmartType.ktstTugOfWar:
                 obj = Instantiate(PrefabKTSmart_TugOfWar);

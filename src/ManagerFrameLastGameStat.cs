@@ -30,7 +30,7 @@ public class ManagerFrameLastGameStat : MonoBehaviour
     static Sprite Posit4;
 
     /// <summary>
-    /// Rebuilt on every call to ShowCommandFramLastGameStatistic; after sorting, index 0 holds the
+    /// Rebuilt on every call to ShowCommandFrameLastGameStatistic; after sorting, index 0 holds the
     /// lowest place number and gets the first badge.
     /// </summary>
     static List<LastCommandInfo> UsedCommands = new List<LastCommandInfo>();
@@ -112,7 +112,7 @@ public class ManagerFrameLastGameStat : MonoBehaviour
     /// Places each team that played at y = -0.23 and moves the others to y = -12, off the visible
     /// area, then lays out the played frames by count.
     /// </summary>
-    public static void ShowCommandFramLastGameStatistic(GameObject CommandFrameRed,GameObject CommandFrameBlue,GameObject CommandFrameGreen,GameObject CommandFrameYellow)
+    public static void ShowCommandFrameLastGameStatistic(GameObject CommandFrameRed,GameObject CommandFrameBlue,GameObject CommandFrameGreen,GameObject CommandFrameYellow)
     {
         UsedCommands.Clear();
         LastCommandInfo LCInfo;

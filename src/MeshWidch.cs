@@ -12,7 +12,7 @@ public class MeshWidch : MonoBehaviour
     /// </summary>
     public static String getName(String startName, float MaxWidch, TextMesh OrigTexMesh, TextMesh TmpTextMesh)
     {
-        float Lenght = 0.0f;
+        float Length = 0.0f;
 
         // Copy every font setting from OrigTexMesh first, so the width measured here matches how
         // OrigTexMesh would draw the text.
@@ -24,13 +24,13 @@ public class MeshWidch : MonoBehaviour
         TmpTextMesh.GetComponent<TextMesh>().fontSize = OrigTexMesh.fontSize;
         TmpTextMesh.GetComponent<TextMesh>().text = startName;
 
-        Lenght = Utils.GetTextWidth(TmpTextMesh);
+        Length = Utils.GetTextWidth(TmpTextMesh);
 
-        while (Lenght > MaxWidch)
+        while (Length > MaxWidch)
         {
             startName = startName.Remove(startName.Length - 1);
             TmpTextMesh.GetComponent<TextMesh>().text = startName;
-            Lenght = Utils.GetTextWidth(TmpTextMesh);
+            Length = Utils.GetTextWidth(TmpTextMesh);
         }
         return startName;
     }

@@ -39,7 +39,7 @@ public class PlayersManager : MonoBehaviour
 
     void Start()
     {
-        RestartCoroutinChangeLayersForPlayers();
+        RestartCoroutineChangeLayersForPlayers();
     }
 
     public static void AddPlayer(TVOutAddPlayer tvout_AddPlayer)
@@ -248,7 +248,7 @@ public class PlayersManager : MonoBehaviour
         return Math.Max(1, (int)((TopY + Height / 2 - Bottom) / Height));
     }
 
-    public static void RestartCoroutinChangeLayersForPlayers()
+    public static void RestartCoroutineChangeLayersForPlayers()
     {
         if (ChangeLayersCorutine != null)
             instance.StopCoroutine(ChangeLayersCorutine);

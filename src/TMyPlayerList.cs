@@ -110,13 +110,13 @@ public class TMyPlayerList
         // Index is the team's rank after CommandList.SortOnStatistic; only ranks 0 to 3 have a
         // place sprite, any other rank gets null.
         if (iCommandIndex == 0) {
-            return MainScript.BlockCommandStatisticPlaсe1;
+            return MainScript.BlockCommandStatisticPlace1;
         } else if (iCommandIndex == 1) {
-            return MainScript.BlockCommandStatisticPlaсe2;
+            return MainScript.BlockCommandStatisticPlace2;
         } else if (iCommandIndex == 2) {
-            return MainScript.BlockCommandStatisticPlaсe3;
+            return MainScript.BlockCommandStatisticPlace3;
         } else if (iCommandIndex == 3) {
-            return MainScript.BlockCommandStatisticPlaсe4;
+            return MainScript.BlockCommandStatisticPlace4;
         }
         return null;
     }

@@ -41,7 +41,7 @@ public class DopTests
 
         List<string> texts = Dop.Select(i => i.Text).ToList();
         Assert.Contains(Lang.KTSmart + " 1", texts);
-        Assert.Contains(Lang.CapturTime, texts);
+        Assert.Contains(Lang.CaptureTime, texts);
         Assert.Contains(Lang.MS + " 2", texts);
         Assert.Contains(Lang.ControlPoint, texts);
         // Two teams in the scenario: two value rows with sliders as long as their share.
