@@ -214,14 +214,14 @@ public class ManagerCommands : MonoBehaviour
     //Занять место команде
     public static void SetCommandPlace(TVOutCommandPlace tvout_CommandPlace)
     {
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
             // 11111 in place means "no value" and is skipped, but SetPositionBlockCommandsByPlace
             // still runs afterwards and re-lays the blocks with their current places.
-            if (kol.CommandType == tvout_CommandPlace.command_type && tvout_CommandPlace.place != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT)
+            if (block.CommandType == tvout_CommandPlace.command_type && tvout_CommandPlace.place != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT)
             {
-                kol.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(tvout_CommandPlace.place);
-                kol.Place = tvout_CommandPlace.place;
+                block.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(tvout_CommandPlace.place);
+                block.Place = tvout_CommandPlace.place;
             }
         }
         SetPositionBlockCommandsByPlace();
@@ -241,15 +241,15 @@ public class ManagerCommands : MonoBehaviour
         // The count comes from the game cards, not from the statistic blocks. It is used as a
         // guard, so with no team in play the statistic blocks are not moved at all.
         if (CommandsInGameCount() > 0)
-            foreach (var kol in ListCommandBlockStatistics)
+            foreach (var block in ListCommandBlockStatistics)
             {
-                if (kol.InGame == false)
+                if (block.InGame == false)
                     continue;
                 // Each team in play slides to the next slot 4.35 units to the right of the last,
                 // starting at x -29.87. Example: three teams in play land at -29.87, -25.52 and
                 // -21.17. Blocks not in play are skipped and leave no gap.
-                ObjectMoveTo(kol.ObgectPrefab, new Vector3(stX, stY, 94.4f), 4f);
-                kol.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(kol.Place);
+                ObjectMoveTo(block.ObgectPrefab, new Vector3(stX, stY, 94.4f), 4f);
+                block.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(block.Place);
                 stX += 4.35f;
             }
     }
@@ -260,29 +260,29 @@ public class ManagerCommands : MonoBehaviour
         // This resets counts, names and scores, and parks every block at its off-screen start
         // position. It leaves CommandInScenary and any running move coroutines alone, and a
         // running coroutine can carry a block back on-screen afterwards.
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            kol.ObgectPrefab.transform.position = new Vector3(0f, 7f, 94.4f);
-            kol.CommandName.GetComponent<TextMesh>().text = String.Empty;
-            kol.CommandScore.GetComponent<TextMesh>().text = "0";
-            kol.InGame = false;
-            kol.PlayerCountInCommand = 0;
+            block.ObgectPrefab.transform.position = new Vector3(0f, 7f, 94.4f);
+            block.CommandName.GetComponent<TextMesh>().text = String.Empty;
+            block.CommandScore.GetComponent<TextMesh>().text = "0";
+            block.InGame = false;
+            block.PlayerCountInCommand = 0;
         }
 
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            kol.ObgectPrefab.transform.position = new Vector3(-29f, 7f, 94.4f);
-            kol.CommandName.GetComponent<TextMesh>().text = String.Empty;
-            kol.CommandScore.GetComponent<TextMesh>().text = "0";
-            kol.CountWinCup.GetComponent<TextMesh>().text = "0";
-            kol.CountDestroyBase.GetComponent<TextMesh>().text = "0";
-            kol.InGame = false;
-            kol.PlayerCountInCommand = 0;
+            block.ObgectPrefab.transform.position = new Vector3(-29f, 7f, 94.4f);
+            block.CommandName.GetComponent<TextMesh>().text = String.Empty;
+            block.CommandScore.GetComponent<TextMesh>().text = "0";
+            block.CountWinCup.GetComponent<TextMesh>().text = "0";
+            block.CountDestroyBase.GetComponent<TextMesh>().text = "0";
+            block.InGame = false;
+            block.PlayerCountInCommand = 0;
             // Place 5 stands for "no placing": it sorts after places 1 to 4 and maps to the
             // NotPlace banner.
-            kol.Place = 5;
-            kol.CommandName_str = String.Empty;
-            kol.CommandScore_int = 0;
+            block.Place = 5;
+            block.CommandName_str = String.Empty;
+            block.CommandScore_int = 0;
         }
     }
 
@@ -300,16 +300,16 @@ public class ManagerCommands : MonoBehaviour
         int countInGame = CommandsInGameCount();
 
         ListCommandBlockStatistics.Sort((x, y) => x.Place.CompareTo(y.Place));
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            if (kol.InGame == false)
+            if (block.InGame == false)
             {
-                kol.ObgectPrefab.transform.position = new Vector3(-29f, 7f, 94.4f);
+                block.ObgectPrefab.transform.position = new Vector3(-29f, 7f, 94.4f);
             }
             else
             {
-                kol.ObgectPrefab.transform.position = new Vector3(stX, stY, 94.4f);
-                kol.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(kol.Place);
+                block.ObgectPrefab.transform.position = new Vector3(stX, stY, 94.4f);
+                block.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(block.Place);
                 stX += 4.35f;
             }
         }
@@ -318,30 +318,30 @@ public class ManagerCommands : MonoBehaviour
         // card sits at x -6.1. With two, the cards go at -6.1 and 6.1, which is 12.2 apart. With
         // three or four, the cards go from -7.5 in steps of 2.55, so four teams sit at -7.5,
         // -4.95, -2.4 and 0.15.
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            if (kol.InGame == false)
+            if (block.InGame == false)
             {
-                kol.ObgectPrefab.transform.position = new Vector3(0f, 7f, 94.4f);
+                block.ObgectPrefab.transform.position = new Vector3(0f, 7f, 94.4f);
             }
             else
             {
                 if (countInGame < 2) // Если команда в игре одна
                 {
-                    kol.BlockPositionX = stX3;
-                    kol.ObgectPrefab.transform.position = new Vector3(stX3, stY2, 94.4f);
+                    block.BlockPositionX = stX3;
+                    block.ObgectPrefab.transform.position = new Vector3(stX3, stY2, 94.4f);
                 }
                 else if (countInGame == 2) // Если команда в игре две
                 {
-                    kol.BlockPositionX = stX3;
-                    kol.ObgectPrefab.transform.position = new Vector3(stX3, stY2, 94.4f);
+                    block.BlockPositionX = stX3;
+                    block.ObgectPrefab.transform.position = new Vector3(stX3, stY2, 94.4f);
                     stX3 += 12.2f;
 
                 }
                 else if (countInGame >= 3) // Если команд три и четыре
                 {
-                    kol.BlockPositionX = stX2;
-                    kol.ObgectPrefab.transform.position = new Vector3(stX2, stY2, 94.4f);
+                    block.BlockPositionX = stX2;
+                    block.ObgectPrefab.transform.position = new Vector3(stX2, stY2, 94.4f);
                     stX2 += 2.55f;
                 }
             }
@@ -463,60 +463,60 @@ public class ManagerCommands : MonoBehaviour
     //Очищает всю Эдектронную Информационную табличку
     public static void CleanAllCommandsData()
     {
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            kol.CommandName.GetComponent<TextMesh>().text = String.Empty;
-            kol.CommandScore.GetComponent<TextMesh>().text = "0";
-            kol.InGame = false;
+            block.CommandName.GetComponent<TextMesh>().text = String.Empty;
+            block.CommandScore.GetComponent<TextMesh>().text = "0";
+            block.InGame = false;
         }
 
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            kol.CommandName.GetComponent<TextMesh>().text = String.Empty;
-            kol.CommandScore.GetComponent<TextMesh>().text = "0";
-            kol.CountWinCup.GetComponent<TextMesh>().text = "0";
-            kol.CountDestroyBase.GetComponent<TextMesh>().text = "0";
-            kol.InGame = false;
-            kol.CommandName_str = String.Empty;
-            kol.CommandScore_int = 0;
-            kol.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(5);
+            block.CommandName.GetComponent<TextMesh>().text = String.Empty;
+            block.CommandScore.GetComponent<TextMesh>().text = "0";
+            block.CountWinCup.GetComponent<TextMesh>().text = "0";
+            block.CountDestroyBase.GetComponent<TextMesh>().text = "0";
+            block.InGame = false;
+            block.CommandName_str = String.Empty;
+            block.CommandScore_int = 0;
+            block.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(5);
         }
     }
 
     //Поиск по всем композициям команд найти - активны
     public static int CommandsInGameCount()
     {
-        int a = 0;
-        foreach (var kol in ListCommandGameBlockCommands)
+        int count = 0;
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            if (kol.InGame)
+            if (block.InGame)
             {
-                a++;
+                count++;
             }
         }
-        return a;
+        return count;
     }
 
     //Добавить игрока в команду
     public static void AddPlayerInCommand(TVOutEnumCommandType ACommandType)
     {
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            if (kol.CommandType == ACommandType)
+            if (block.CommandType == ACommandType)
             {
                 // Adding a player always puts the team in play, even if its count was below zero
                 // before.
-                kol.InGame = true;
-                kol.PlayerCountInCommand += 1;
+                block.InGame = true;
+                block.PlayerCountInCommand += 1;
             }
         }
 
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            if (kol.CommandType == ACommandType)
+            if (block.CommandType == ACommandType)
             {
-                kol.InGame = true;
-                kol.PlayerCountInCommand += 1;
+                block.InGame = true;
+                block.PlayerCountInCommand += 1;
             }
         }
         // The blocks are re-laid out first, and then the player cards and lines are realigned
@@ -529,23 +529,23 @@ public class ManagerCommands : MonoBehaviour
     //Убрать игрока из команды
     public static void DeletePlayerFromCommand(TVOutEnumCommandType ACommandType)
     {
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            if (kol.CommandType == ACommandType)
+            if (block.CommandType == ACommandType)
             {
                 // The count is not guarded against going below zero. A removal with no matching
                 // add leaves it negative, and the team then stays in play, because InGame is
                 // cleared only when the count is exactly 0.
-                kol.PlayerCountInCommand -= 1;
-                if (kol.PlayerCountInCommand == 0) kol.InGame = false;
+                block.PlayerCountInCommand -= 1;
+                if (block.PlayerCountInCommand == 0) block.InGame = false;
             }
         }
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            if (kol.CommandType == ACommandType)
+            if (block.CommandType == ACommandType)
             {
-                kol.PlayerCountInCommand -= 1;
-                if (kol.PlayerCountInCommand == 0) kol.InGame = false;
+                block.PlayerCountInCommand -= 1;
+                if (block.PlayerCountInCommand == 0) block.InGame = false;
             }
         }
         SetPositionBlockCommandByInGame();
@@ -558,33 +558,33 @@ public class ManagerCommands : MonoBehaviour
     {
         // The game cards and the statistic blocks each keep their own player count. Both lists
         // must receive the same change, or the layout and the in-play count drift apart.
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
             // When CommandFrom and CommandTo are the same team, only the decrement branch runs, so
             // that team loses a player.
-            if (kol.CommandType == CommandFrom)
+            if (block.CommandType == CommandFrom)
             {
-                kol.PlayerCountInCommand -= 1;
-                if (kol.PlayerCountInCommand == 0) kol.InGame = false;
+                block.PlayerCountInCommand -= 1;
+                if (block.PlayerCountInCommand == 0) block.InGame = false;
             }
-            else if (kol.CommandType == CommandTo)
+            else if (block.CommandType == CommandTo)
             {
-                kol.InGame = true;
-                kol.PlayerCountInCommand += 1;
+                block.InGame = true;
+                block.PlayerCountInCommand += 1;
             }
         }
 
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            if (kol.CommandType == CommandFrom)
+            if (block.CommandType == CommandFrom)
             {
-                kol.PlayerCountInCommand -= 1;
-                if (kol.PlayerCountInCommand == 0) kol.InGame = false;
+                block.PlayerCountInCommand -= 1;
+                if (block.PlayerCountInCommand == 0) block.InGame = false;
             }
-            else if (kol.CommandType == CommandTo)
+            else if (block.CommandType == CommandTo)
             {
-                kol.InGame = true;
-                kol.PlayerCountInCommand += 1;
+                block.InGame = true;
+                block.PlayerCountInCommand += 1;
             }
         }
         SetPositionBlockCommandByInGame();
@@ -595,18 +595,18 @@ public class ManagerCommands : MonoBehaviour
     //Сброс статистики командных очков перед игрой
     public static void ResetCommandStatisticBeforeStart()
     {
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            kol.CommandScore.GetComponent<TextMesh>().text = "0";
+            block.CommandScore.GetComponent<TextMesh>().text = "0";
         }
 
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            kol.CommandScore.GetComponent<TextMesh>().text = "0";
-            kol.CountWinCup.GetComponent<TextMesh>().text = "0";
-            kol.CountDestroyBase.GetComponent<TextMesh>().text = "0";
-            kol.CommandScore_int = 0;
-            kol.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(5);
+            block.CommandScore.GetComponent<TextMesh>().text = "0";
+            block.CountWinCup.GetComponent<TextMesh>().text = "0";
+            block.CountDestroyBase.GetComponent<TextMesh>().text = "0";
+            block.CommandScore_int = 0;
+            block.CommandPlace.GetComponent<SpriteRenderer>().sprite = GetCommandPlaceSprite(5);
         }
     }
 
@@ -617,26 +617,26 @@ public class ManagerCommands : MonoBehaviour
         from t in ListCommandGameBlockCommands
         where t.CommandType == CommandStatistic.command_type
         select t;
-        foreach (var kol in commandBlocks)
+        foreach (var block in commandBlocks)
         {
             // 11111 in any field means "leave unchanged", so partial updates keep the values
             // already shown. CommandScore_int is updated only together with the score text.
-            if (CommandStatistic.score != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) kol.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
+            if (CommandStatistic.score != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) block.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
         }
 
         IEnumerable<CommandBlockStatistic> statisticBlocks =
         from t in ListCommandBlockStatistics
         where t.CommandType == CommandStatistic.command_type
         select t;
-        foreach (var kol in statisticBlocks)
+        foreach (var block in statisticBlocks)
         {
             if (CommandStatistic.score != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT)
             {
-                kol.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
-                kol.CommandScore_int = CommandStatistic.score;
+                block.CommandScore.GetComponent<TextMesh>().text = CommandStatistic.score.ToString();
+                block.CommandScore_int = CommandStatistic.score;
             }
-            if (CommandStatistic.count_win_team != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) kol.CountWinCup.GetComponent<TextMesh>().text = CommandStatistic.count_win_team.ToString();
-            if (CommandStatistic.count_destroy_base != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) kol.CountDestroyBase.GetComponent<TextMesh>().text = CommandStatistic.count_destroy_base.ToString();
+            if (CommandStatistic.count_win_team != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) block.CountWinCup.GetComponent<TextMesh>().text = CommandStatistic.count_win_team.ToString();
+            if (CommandStatistic.count_destroy_base != MainScript.DEFAULT_VALUE_PROTO_PARAM_INT) block.CountDestroyBase.GetComponent<TextMesh>().text = CommandStatistic.count_destroy_base.ToString();
         }
     }
 
@@ -645,13 +645,13 @@ public class ManagerCommands : MonoBehaviour
     {
         // Every team is first marked as absent. Only the teams whose name is not "none" get marked
         // present again, so a team missing from this GameInfo ends up absent.
-        foreach (var kol in ListCommandGameBlockCommands)
+        foreach (var block in ListCommandGameBlockCommands)
         {
-            kol.CommandInScenary = false;
+            block.CommandInScenary = false;
         }
-        foreach (var kol in ListCommandBlockStatistics)
+        foreach (var block in ListCommandBlockStatistics)
         {
-            kol.CommandInScenary = false;
+            block.CommandInScenary = false;
         }
 
         // A name equal to "none" leaves the previous text in place. Only the presence flag is
@@ -662,115 +662,115 @@ public class ManagerCommands : MonoBehaviour
             from t in ListCommandGameBlockCommands
             where t.CommandType == TVOutEnumCommandType.ctRed
             select t;
-            foreach (var kol in commandRedBlocks)
+            foreach (var block in commandRedBlocks)
             {
                 // Game cards fit the name to width 2.8 and statistic blocks to width 4, so the
                 // same team name can be shortened differently on each. CommandName_str stores the
                 // statistic version.
-                CommandName = MeshWidch.getName(GameInfo.command_red_name, 2.8f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_red_name, 2.8f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
             IEnumerable<CommandBlockStatistic> statisticBlocksRed =
             from t in ListCommandBlockStatistics
             where t.CommandType == TVOutEnumCommandType.ctRed
             select t;
-            foreach (var kol in statisticBlocksRed)
+            foreach (var block in statisticBlocksRed)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_red_name, 4f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName_str = CommandName;
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_red_name, 4f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName_str = CommandName;
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
         }
 
         if (GameInfo.command_blue_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
-            IEnumerable<CommandBlockGame> commandRedBlocks =
+            IEnumerable<CommandBlockGame> commandBlueBlocks =
             from t in ListCommandGameBlockCommands
             where t.CommandType == TVOutEnumCommandType.ctBlue
             select t;
-            foreach (var kol in commandRedBlocks)
+            foreach (var block in commandBlueBlocks)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_blue_name, 2.8f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_blue_name, 2.8f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
-            IEnumerable<CommandBlockStatistic> statisticBlocksRed =
+            IEnumerable<CommandBlockStatistic> statisticBlocksBlue =
             from t in ListCommandBlockStatistics
             where t.CommandType == TVOutEnumCommandType.ctBlue
             select t;
-            foreach (var kol in statisticBlocksRed)
+            foreach (var block in statisticBlocksBlue)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_blue_name, 4f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName_str = CommandName;
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_blue_name, 4f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName_str = CommandName;
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
         }
 
         if (GameInfo.command_yellow_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
-            IEnumerable<CommandBlockGame> commandRedBlocks =
+            IEnumerable<CommandBlockGame> commandYellowBlocks =
             from t in ListCommandGameBlockCommands
             where t.CommandType == TVOutEnumCommandType.ctYellow
             select t;
-            foreach (var kol in commandRedBlocks)
+            foreach (var block in commandYellowBlocks)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_yellow_name, 2.8f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_yellow_name, 2.8f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
-            IEnumerable<CommandBlockStatistic> statisticBlocksRed =
+            IEnumerable<CommandBlockStatistic> statisticBlocksYellow =
             from t in ListCommandBlockStatistics
             where t.CommandType == TVOutEnumCommandType.ctYellow
             select t;
-            foreach (var kol in statisticBlocksRed)
+            foreach (var block in statisticBlocksYellow)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_yellow_name, 4f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName_str = CommandName;
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_yellow_name, 4f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName_str = CommandName;
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
         }
 
         if (GameInfo.command_green_name != MainScript.DEFAULT_VALUE_PROTO_PARAM_STR)
         {
-            IEnumerable<CommandBlockGame> commandRedBlocks =
+            IEnumerable<CommandBlockGame> commandGreenBlocks =
             from t in ListCommandGameBlockCommands
             where t.CommandType == TVOutEnumCommandType.ctGreen
             select t;
-            foreach (var kol in commandRedBlocks)
+            foreach (var block in commandGreenBlocks)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_green_name, 2.8f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_green_name, 2.8f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
-            IEnumerable<CommandBlockStatistic> statisticBlocksRed =
+            IEnumerable<CommandBlockStatistic> statisticBlocksGreen =
             from t in ListCommandBlockStatistics
             where t.CommandType == TVOutEnumCommandType.ctGreen
             select t;
-            foreach (var kol in statisticBlocksRed)
+            foreach (var block in statisticBlocksGreen)
             {
-                CommandName = MeshWidch.getName(GameInfo.command_green_name, 4f, kol.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
-                kol.CommandName_str = CommandName;
-                kol.CommandName.GetComponent<TextMesh>().text = CommandName;
-                kol.CommandInScenary = true;
+                CommandName = MeshWidch.getName(GameInfo.command_green_name, 4f, block.CommandName.GetComponent<TextMesh>(), MainScript.TestForCommandName);
+                block.CommandName_str = CommandName;
+                block.CommandName.GetComponent<TextMesh>().text = CommandName;
+                block.CommandInScenary = true;
             }
         }
     }
 
 
     //Выдает скин баннера команде
-    public static Sprite GetCommandPlaceSprite(int iCommandIndex)
+    public static Sprite GetCommandPlaceSprite(int iPlace)
     {
-        if (iCommandIndex == 1)
+        if (iPlace == 1)
             return BlockCommandStatisticPlace1;
-        else if (iCommandIndex == 2)
+        else if (iPlace == 2)
             return BlockCommandStatisticPlace2;
-        else if (iCommandIndex == 3)
+        else if (iPlace == 3)
             return BlockCommandStatisticPlace3;
-        else if (iCommandIndex == 4)
+        else if (iPlace == 4)
             return BlockCommandStatisticPlace4;
         else return BlockCommandStatisticNotPlace;
     }

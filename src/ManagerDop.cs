@@ -77,9 +77,9 @@ public class ManagerDop : MonoBehaviour
     public static void CreateListGamingCommands()
     {
         ListGamingCommands.Clear();
-        foreach (var kol in ManagerCommands.ListCommandGameBlockCommands)
+        foreach (var block in ManagerCommands.ListCommandGameBlockCommands)
         {
-            if (kol.CommandInScenary) ListGamingCommands.Add(kol.CommandType);
+            if (block.CommandInScenary) ListGamingCommands.Add(block.CommandType);
         }
     }
 

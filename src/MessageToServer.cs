@@ -28,13 +28,13 @@ public class MessageToServer : MonoBehaviour
     public void TestConvert()
     {
         String b = "aaaa1";
-        int abc = ((object)b).GetHashCode();
+        int hash = ((object)b).GetHashCode();
         unchecked
         { 
-            uint x = (uint)abc;
-            abc = (int)x;
+            uint x = (uint)hash;
+            hash = (int)x;
         }
-        identif.text = abc.ToString();
+        identif.text = hash.ToString();
     }
 
     // Update is called once per frame
@@ -90,7 +90,7 @@ public class MessageToServer : MonoBehaviour
     /// </summary>
     public bool SocketConnected(Socket s)
     {
-        bool part1 = s.Blocking;
+        bool wasBlocking = s.Blocking;
         try
         {       
             byte[] tmp = new byte[1];
@@ -104,7 +104,7 @@ public class MessageToServer : MonoBehaviour
         }
         finally
         {
-            s.Blocking = part1;
+            s.Blocking = wasBlocking;
         }
     }
 }

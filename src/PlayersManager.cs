@@ -209,16 +209,16 @@ public class PlayersManager : MonoBehaviour
         Rect Bounds = Utils.GetCameraBounds(MainScript.CameraGame);
         float Height = Utils.getGameObjectHeight(ListPlayerCards[0].PlayerObject);
         CardPages = 1;
-        foreach (var kol in ManagerCommands.ListCommandGameBlockCommands)
+        foreach (var block in ManagerCommands.ListCommandGameBlockCommands)
         {
-            if (kol.InGame == false) continue;
-            float TopY = kol.ObgectPrefab.transform.position.y - CARD_SHIFT_Y;
+            if (block.InGame == false) continue;
+            float TopY = block.ObgectPrefab.transform.position.y - CARD_SHIFT_Y;
             int PageSize = GetPageSize(TopY, Height, Bounds.height);
             int i = 0;
             foreach (var card in ListPlayerCards)
             {
-                if (card.CommandType != kol.CommandType) continue;
-                PlaceOnPage(card.PlayerObject, new Vector3(kol.BlockPositionX, TopY - (i % PageSize) * Height, 94.4f), i / PageSize, Smooth);
+                if (card.CommandType != block.CommandType) continue;
+                PlaceOnPage(card.PlayerObject, new Vector3(block.BlockPositionX, TopY - (i % PageSize) * Height, 94.4f), i / PageSize, Smooth);
                 i++;
             }
             CardPages = Math.Max(CardPages, (i + PageSize - 1) / PageSize);

@@ -22,26 +22,26 @@ public class PullListManager : MonoBehaviour
 
     public static void PullChatEvent(TVOutEventForChat tvout_Chat)
     {
-        PullChat ping = new PullChat();
-        ping.pullMessag = PullMessag.Chat;
-        ping.tvout_ChatInfo = tvout_Chat;
-        PullChatList.Add(ping);
+        PullChat pullChat = new PullChat();
+        pullChat.pullMessag = PullMessag.Chat;
+        pullChat.tvout_ChatInfo = tvout_Chat;
+        PullChatList.Add(pullChat);
     }
 
     /// <summary>
     /// Dequeues the oldest chat item. RemoveAt(0) shifts the whole list, so cost grows with a
     /// backlog. On an empty queue it returns false with a null item.
     /// </summary>
-    public bool GetPullChat(out PullChat pullPing)
+    public bool GetPullChat(out PullChat pullChat)
     {
         if (PullChatList.Count != 0)
         {
-            pullPing = PullChatList[0];
+            pullChat = PullChatList[0];
             PullChatList.RemoveAt(0);
             return true;
         }
 
-        pullPing = null;
+        pullChat = null;
         return false;
     }
 
