@@ -36,14 +36,11 @@ public class PlayerParametrsForChat
 
     private string CutLongWord(string Name)
     {
-        string CuteName = string.Empty;
-
         // Names over 13 characters become their first 12 plus "..", so a 20-character name shows
         // as 14.
         if (Name.Length > 13)
         {
-            CuteName = Name.Remove(12) + "..";
-            return CuteName;
+            return Name.Remove(12) + "..";
         }
         return Name;
     }

@@ -97,20 +97,15 @@ public class KTSmart_CaptureThird : KTSmart
 		}
 		// Only ctUNKNOWN slots are filled, in list order. When all slots hold other colours, the
 		// call changes nothing.
-		using (List<SliderAndType>.Enumerator enumerator = this.ListSliders.GetEnumerator())
+		foreach (SliderAndType sliderAndType in this.ListSliders)
 		{
-			while (enumerator.MoveNext())
+			if (sliderAndType.CommandType != this.CommandType)
 			{
-				SliderAndType sliderAndType = enumerator.Current;
-				if (sliderAndType.CommandType != this.CommandType)
+				if (sliderAndType.CommandType == TVOutEnumCommandType.ctUNKNOWN)
 				{
-					if (sliderAndType.CommandType == TVOutEnumCommandType.ctUNKNOWN)
-					{
-						// This write lasts because SliderAndType is a class; a struct copy taken
-						// from Current would be lost.
-						sliderAndType.CommandType = this.CommandType;
-						break;
-					}
+					// This write reaches the list because SliderAndType is a class.
+					sliderAndType.CommandType = this.CommandType;
+					break;
 				}
 			}
 		}

@@ -81,18 +81,14 @@ public class KTSmart_TugOfWar : KTSmart
 		}
 		// The first ctUNKNOWN slot takes the colour. With both slots taken, a third colour is
 		// dropped.
-		using (List<SliderAndType>.Enumerator enumerator = this.ListSliders.GetEnumerator())
+		foreach (SliderAndType sliderAndType in this.ListSliders)
 		{
-			while (enumerator.MoveNext())
+			if (sliderAndType.CommandType != this.CommandType)
 			{
-				SliderAndType sliderAndType = enumerator.Current;
-				if (sliderAndType.CommandType != this.CommandType)
+				if (sliderAndType.CommandType == TVOutEnumCommandType.ctUNKNOWN)
 				{
-					if (sliderAndType.CommandType == TVOutEnumCommandType.ctUNKNOWN)
-					{
-						sliderAndType.CommandType = this.CommandType;
-						break;
-					}
+					sliderAndType.CommandType = this.CommandType;
+					break;
 				}
 			}
 		}

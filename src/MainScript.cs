@@ -229,8 +229,7 @@ public class MainScript : MonoBehaviour
 	/// </summary>
 	static System.Collections.IEnumerator InfoBlockMovingCorutine(GameObject obj, Vector3 ADestinationPosition, TOnMoving AOnMoving) 
 	{
-		bool moving = true;
-		while(moving) 
+		while(true) 
 		{
 			if (obj != null)
 			{
@@ -257,9 +256,6 @@ public class MainScript : MonoBehaviour
 				yield break;
 			}
 		}
-		
-		// Never reached, because every exit from the loop is a yield break.
-		moving = false;
 	}
 
 
@@ -731,8 +727,8 @@ public class MainScript : MonoBehaviour
 		
 		CameraGame        = OrigCameraGame;
 		// Adds layers 20 and 21 to the game camera so objects placed on them are drawn.
-		CameraGame.GetComponent<Camera>().cullingMask |= 1<<20;    // для дополнительных номеров на игроках (1048576)
-		CameraGame.GetComponent<Camera>().cullingMask |= 1<<21;    // сова для стана (2097152)
+		CameraGame.cullingMask |= 1<<20;    // для дополнительных номеров на игроках (1048576)
+		CameraGame.cullingMask |= 1<<21;    // сова для стана (2097152)
 	
 		CameraStatistic        = OrigCameraStatistic;
 

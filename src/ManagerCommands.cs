@@ -170,8 +170,7 @@ public class ManagerCommands : MonoBehaviour
     /// </summary>
     private static IEnumerator Moving(GameObject obj, Vector3 ADestinationPosition, float Aspeed)
     {
-        bool moving = true;
-        while (moving)
+        while (true)
         {
             if (obj != null)
                 obj.transform.position = Vector3.Lerp(obj.transform.position, ADestinationPosition, Aspeed * Time.deltaTime);
@@ -184,7 +183,6 @@ public class ManagerCommands : MonoBehaviour
                 if (Mathf.Abs(obj.transform.position.y - ADestinationPosition.y) < 0.1f)
                 {
                     obj.transform.position = ADestinationPosition;
-                    moving = false;
                     yield break;
                 }
             }

@@ -98,7 +98,7 @@ public class ManagerFrameLastGameStat : MonoBehaviour
 
     public static void ShowFrameLastGameStat(GameObject Frame, Vector3 NewPosition)
     {
-        Frame.transform.position = new Vector3(NewPosition.x, NewPosition.y, NewPosition.z);
+        Frame.transform.position = NewPosition;
     }
 
     public static void SortOnCommandPlace()

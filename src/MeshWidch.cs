@@ -16,20 +16,20 @@ public class MeshWidch : MonoBehaviour
 
         // Copy every font setting from OrigTexMesh first, so the width measured here matches how
         // OrigTexMesh would draw the text.
-        TmpTextMesh.GetComponent<TextMesh>().font = OrigTexMesh.font;
-        TmpTextMesh.GetComponent<TextMesh>().offsetZ = OrigTexMesh.offsetZ;
-        TmpTextMesh.GetComponent<TextMesh>().characterSize = OrigTexMesh.characterSize;
-        TmpTextMesh.GetComponent<TextMesh>().lineSpacing = OrigTexMesh.lineSpacing;
-        TmpTextMesh.GetComponent<TextMesh>().tabSize = OrigTexMesh.tabSize;
-        TmpTextMesh.GetComponent<TextMesh>().fontSize = OrigTexMesh.fontSize;
-        TmpTextMesh.GetComponent<TextMesh>().text = startName;
+        TmpTextMesh.font = OrigTexMesh.font;
+        TmpTextMesh.offsetZ = OrigTexMesh.offsetZ;
+        TmpTextMesh.characterSize = OrigTexMesh.characterSize;
+        TmpTextMesh.lineSpacing = OrigTexMesh.lineSpacing;
+        TmpTextMesh.tabSize = OrigTexMesh.tabSize;
+        TmpTextMesh.fontSize = OrigTexMesh.fontSize;
+        TmpTextMesh.text = startName;
 
         Length = Utils.GetTextWidth(TmpTextMesh);
 
         while (Length > MaxWidch)
         {
             startName = startName.Remove(startName.Length - 1);
-            TmpTextMesh.GetComponent<TextMesh>().text = startName;
+            TmpTextMesh.text = startName;
             Length = Utils.GetTextWidth(TmpTextMesh);
         }
         return startName;

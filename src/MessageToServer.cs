@@ -28,7 +28,7 @@ public class MessageToServer : MonoBehaviour
     public void TestConvert()
     {
         String b = "aaaa1";
-        int hash = ((object)b).GetHashCode();
+        int hash = b.GetHashCode();
         unchecked
         { 
             uint x = (uint)hash;

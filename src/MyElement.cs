@@ -67,8 +67,6 @@ public class MyElement : MonoBehaviour
         float V = ParentObj.transform.position.y;
         if (ElementType == TElementType.etImage)
             V = V - DefaultLineHeight / 2f + iShiftTopImage;
-        else if (ElementType == TElementType.etText)
-            V = V;
 
         ElementObj.transform.position = new Vector3(ElementObj.transform.position.x, V, ElementObj.transform.position.z);
 	}

@@ -69,8 +69,6 @@ public class PullListManager : MonoBehaviour
                             break;
                         }
                     }
-
-                    chatPull = null;
                 }
             }
         }
@@ -430,8 +428,6 @@ public class PullListManager : MonoBehaviour
                         }
 
                     }
-
-                    pullEvent = null;
                 }
             }
         }

@@ -74,12 +74,7 @@ public class SocketUnit : MonoBehaviour
     {
         byte[] ReceiveBuffer = new byte[1024 * 8];
 
-        string stHost = ServerHost;
-        int iPort = ServerPort;
-
-
-
-        IPEndPoint IPPoint = new IPEndPoint(IPAddress.Parse(stHost), iPort); //порт игрового сервера
+        IPEndPoint IPPoint = new IPEndPoint(IPAddress.Parse(ServerHost), ServerPort); //порт игрового сервера
 
 
         //(event timers for send ping - tryData-Alive)
@@ -166,16 +161,6 @@ public class SocketUnit : MonoBehaviour
 
                         
 
-
-                        if (memHello != null)
-                        {
-                            memHello = null;
-                        }
-
-                        if (mtHello != null)
-                        {
-                            mtHello = null;
-                        }
                         //////// Hello /////
 
 
@@ -225,8 +210,7 @@ public class SocketUnit : MonoBehaviour
                     ///отправляем пинг
                     if (Time.time >= iEventPingTime)
                     {
-                        TVOutPing mtPing =
-                            new TVOutPing();
+                        TVOutPing mtPing = new TVOutPing();
 
 
                         MemoryStream memPing = new MemoryStream();
@@ -255,16 +239,6 @@ public class SocketUnit : MonoBehaviour
                             PullListManager.StatusSocketTCP("Disconnect", TSocketStateConnect.Disconnected);
                         }
 
-
-                        if (memPing != null)
-                        {
-                            memPing = null;
-                        }
-
-                        if (mtPing != null)
-                        {
-                            mtPing = null;
-                        }
 
 
                         iEventPingTime = Time.time + DEFAULT_PING_TIME;

@@ -661,23 +661,23 @@ public class TMyPlayerList
                 // First tick only selects the starting layer and leaves the mask unchanged.
                 iCurrLayerInCard = START_LAYER_INDEX;
             } else {
-                MainScript.CameraGame.GetComponent<Camera>().cullingMask &= ~(1 << iCurrLayerInCard);
+                MainScript.CameraGame.cullingMask &= ~(1 << iCurrLayerInCard);
                 iCurrLayerInCard = iCurrLayerInCard + 1;
                 if (iCurrLayerInCard >= iMaxLayersCard + START_LAYER_INDEX) {
                     iCurrLayerInCard = START_LAYER_INDEX;
                 }
-                MainScript.CameraGame.GetComponent<Camera>().cullingMask |= 1 << iCurrLayerInCard;
+                MainScript.CameraGame.cullingMask |= 1 << iCurrLayerInCard;
             }
         } else if (MainScript.CameraStatistic.enabled) {
             if (iCurrLayerInTable == 0) {
                 iCurrLayerInTable = START_LAYER_INDEX;
             } else if (MainScript.OnChangeLayersTable) {
-                MainScript.CameraStatistic.GetComponent<Camera>().cullingMask &= ~(1 << iCurrLayerInTable);
+                MainScript.CameraStatistic.cullingMask &= ~(1 << iCurrLayerInTable);
                 iCurrLayerInTable = iCurrLayerInTable + 1;
                 if (iCurrLayerInTable >= iMaxLayersTable + START_LAYER_INDEX) {
                     iCurrLayerInTable = START_LAYER_INDEX;
                 }
-                MainScript.CameraStatistic.GetComponent<Camera>().cullingMask |= 1 << iCurrLayerInTable;
+                MainScript.CameraStatistic.cullingMask |= 1 << iCurrLayerInTable;
             }
         }
 

@@ -178,7 +178,7 @@ public class WebStream : MonoBehaviour
     {
         // Reads header lines byte by byte. LF bytes are ignored and CR ends a line. Example:
         // "Content-Length: 5120\r\n\r\n" returns 5120.
-        int lineStart = 0, b;
+        int b;
         string line = String.Empty;
         int length = -1;
         bool lineStarted = false;

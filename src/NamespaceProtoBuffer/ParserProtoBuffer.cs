@@ -92,102 +92,78 @@ namespace NamespaceProtoBuffer
                     }
                 case CMD_STATE_GAME:
                     {
-                        TVOutStateGame StateGame = new TVOutStateGame();
-
-                        StateGame = ProtoBuf.Serializer.Deserialize<TVOutStateGame>(AMemoryStream);
+                        TVOutStateGame StateGame = ProtoBuf.Serializer.Deserialize<TVOutStateGame>(AMemoryStream);
                         PullListManager.StateGameEvent(StateGame);
 
                         break;
                     }
                 case CMD_TIMER:
                     {
-                        TVOutTimer Timer = new TVOutTimer();
-
-                        Timer = ProtoBuf.Serializer.Deserialize<TVOutTimer>(AMemoryStream);
+                        TVOutTimer Timer = ProtoBuf.Serializer.Deserialize<TVOutTimer>(AMemoryStream);
                         PullListManager.TimerEvent(Timer);
 
                         break;
                     }
                 case CMD_CHAT_INFO:
                     {
-                        TVOutEventForChat EventForChat = new TVOutEventForChat();
-
-                        EventForChat = ProtoBuf.Serializer.Deserialize<TVOutEventForChat>(AMemoryStream);
+                        TVOutEventForChat EventForChat = ProtoBuf.Serializer.Deserialize<TVOutEventForChat>(AMemoryStream);
                         PullListManager.PullChatEvent(EventForChat);
 
                         break;
                     }
                 case CMD_ADD_PLAYER:
                     {
-                        TVOutAddPlayer AddPlayer = new TVOutAddPlayer();
-
-                        AddPlayer = ProtoBuf.Serializer.Deserialize<TVOutAddPlayer>(AMemoryStream);
+                        TVOutAddPlayer AddPlayer = ProtoBuf.Serializer.Deserialize<TVOutAddPlayer>(AMemoryStream);
                         PullListManager.AddPlayerEvent(AddPlayer);
                         break;
                     }
                 case CMD_DELETE_PLAYER:
                     {
-                        TVOutDeletePlayer DeletePlayer = new TVOutDeletePlayer();
-
-                        DeletePlayer = ProtoBuf.Serializer.Deserialize<TVOutDeletePlayer>(AMemoryStream);
+                        TVOutDeletePlayer DeletePlayer = ProtoBuf.Serializer.Deserialize<TVOutDeletePlayer>(AMemoryStream);
                         PullListManager.DeletePlayerEvent(DeletePlayer);
                         break;
                     }
                 case CMD_CHANGE_PLAYER_COMMAND:
                     {
-                        TVOutChangePlayerCommand ChangePlayerCommand = new TVOutChangePlayerCommand();
-
-                        ChangePlayerCommand = ProtoBuf.Serializer.Deserialize<TVOutChangePlayerCommand>(AMemoryStream);
+                        TVOutChangePlayerCommand ChangePlayerCommand = ProtoBuf.Serializer.Deserialize<TVOutChangePlayerCommand>(AMemoryStream);
                         PullListManager.ChangePlayerCommandEvent(ChangePlayerCommand);
                         break;
                     }
                 case CMD_CHANGE_PLAYER_STATE:
                     {
-                        TVOutChangePlayerState ChangePlayerState = new TVOutChangePlayerState();
-
-                        ChangePlayerState = ProtoBuf.Serializer.Deserialize<TVOutChangePlayerState>(AMemoryStream);
+                        TVOutChangePlayerState ChangePlayerState = ProtoBuf.Serializer.Deserialize<TVOutChangePlayerState>(AMemoryStream);
                         PullListManager.ChangePlayerStateEvent(ChangePlayerState);
                         break;
                     }
                 case CMD_PLAYER_STATISTIC:
                     {
-                        TVOutPlayerStatistic PlayerStatistic = new TVOutPlayerStatistic();
-
-                        PlayerStatistic = ProtoBuf.Serializer.Deserialize<TVOutPlayerStatistic>(AMemoryStream);
+                        TVOutPlayerStatistic PlayerStatistic = ProtoBuf.Serializer.Deserialize<TVOutPlayerStatistic>(AMemoryStream);
                         PullListManager.PlayerStatisticEvent(PlayerStatistic);
                         break;
                     }
                 case CMD_GAME_INFO:
                     {
-                        TVOutGameInfo GameInfo = new TVOutGameInfo();
-
-                        GameInfo = ProtoBuf.Serializer.Deserialize<TVOutGameInfo>(AMemoryStream);
+                        TVOutGameInfo GameInfo = ProtoBuf.Serializer.Deserialize<TVOutGameInfo>(AMemoryStream);
                         PullListManager.GameInfo(GameInfo);
                         break;
                     }
                 case CMD_COMMAND_STATISTIC:
                     {
-                        TVOutCommandStatistic CommandStatistic = new TVOutCommandStatistic();
-
-                        CommandStatistic = ProtoBuf.Serializer.Deserialize<TVOutCommandStatistic>(AMemoryStream);
+                        TVOutCommandStatistic CommandStatistic = ProtoBuf.Serializer.Deserialize<TVOutCommandStatistic>(AMemoryStream);
                         PullListManager.CommandStatisticEvent(CommandStatistic);
 
                         break;
                     }
                 case CMD_SETTINGS:
                     {
-                        TVOutSettings Settings = new TVOutSettings();
-
-                        Settings = ProtoBuf.Serializer.Deserialize<TVOutSettings>(AMemoryStream);
+                        TVOutSettings Settings = ProtoBuf.Serializer.Deserialize<TVOutSettings>(AMemoryStream);
                         PullListManager.SettingEvent(Settings);
 
                         break;
                     }
                 case CMD_STATISTIC_VIEW:
                     {
-                        TVOutStatisticView StatisticView = new TVOutStatisticView();
-
-                        StatisticView = ProtoBuf.Serializer.Deserialize<TVOutStatisticView>(AMemoryStream);
+                        TVOutStatisticView StatisticView = ProtoBuf.Serializer.Deserialize<TVOutStatisticView>(AMemoryStream);
                         PullListManager.StatisticViewEvent(StatisticView);
 
 
@@ -195,107 +171,83 @@ namespace NamespaceProtoBuffer
                     }
                 case CMD_SHOW_LAST_STATISTIC:
                     {
-                        TVOutShowLastStatistic ShowLastStatistic = new TVOutShowLastStatistic();
-
-                        ShowLastStatistic = ProtoBuf.Serializer.Deserialize<TVOutShowLastStatistic>(AMemoryStream);
+                        TVOutShowLastStatistic ShowLastStatistic = ProtoBuf.Serializer.Deserialize<TVOutShowLastStatistic>(AMemoryStream);
                         PullListManager.ShowLastStatistic(ShowLastStatistic);
 
                         break;
                     }
                 case CMD_RESET_PLAYER_STATISTIC:
                     {
-                        TVOutResetPlayerStatistic ResetPlayerStatistic = new TVOutResetPlayerStatistic();
-
-                        ResetPlayerStatistic = ProtoBuf.Serializer.Deserialize<TVOutResetPlayerStatistic>(AMemoryStream);
+                        TVOutResetPlayerStatistic ResetPlayerStatistic = ProtoBuf.Serializer.Deserialize<TVOutResetPlayerStatistic>(AMemoryStream);
                         PullListManager.ResetPlayerStatistic(ResetPlayerStatistic);
                         break;
                     }
                 case CMD_ADD_KTSMART:
                     {
-                        TVOutAddKTSmartDop TVOutKTSmartAdd = new TVOutAddKTSmartDop();
-
-                        TVOutKTSmartAdd = ProtoBuf.Serializer.Deserialize<TVOutAddKTSmartDop>(AMemoryStream);
+                        TVOutAddKTSmartDop TVOutKTSmartAdd = ProtoBuf.Serializer.Deserialize<TVOutAddKTSmartDop>(AMemoryStream);
                         PullListManager.AddKTSmartDop(TVOutKTSmartAdd);
 
                         break;
                     }
                 case CMD_ADD_SIRIUS:
                     {
-                        TVOutAddSiriusDop TVOutSiriusAdd = new TVOutAddSiriusDop();
-
-                        TVOutSiriusAdd = ProtoBuf.Serializer.Deserialize<TVOutAddSiriusDop>(AMemoryStream);
+                        TVOutAddSiriusDop TVOutSiriusAdd = ProtoBuf.Serializer.Deserialize<TVOutAddSiriusDop>(AMemoryStream);
                         PullListManager.AddSiriusDop(TVOutSiriusAdd);
 
                         break;
                     }
                 case CMD_ADD_MS:
                     {
-                        TVOutAddMSDop TVOutMSAdd = new TVOutAddMSDop();
-
-                        TVOutMSAdd = ProtoBuf.Serializer.Deserialize<TVOutAddMSDop>(AMemoryStream);
+                        TVOutAddMSDop TVOutMSAdd = ProtoBuf.Serializer.Deserialize<TVOutAddMSDop>(AMemoryStream);
                         PullListManager.AddMSDop(TVOutMSAdd);
 
                         break;
                     }
                 case CMD_STATISTIC_DOP:
                     {
-                        TVOutDopStatistic StatisticForDop = new TVOutDopStatistic();
-
-                        StatisticForDop = ProtoBuf.Serializer.Deserialize<TVOutDopStatistic>(AMemoryStream);
+                        TVOutDopStatistic StatisticForDop = ProtoBuf.Serializer.Deserialize<TVOutDopStatistic>(AMemoryStream);
                         PullListManager.AddStatisticForDop(StatisticForDop);
 
                         break;
                     }
                 case CMD_DOP_STATE:
                     {
-                        TVOutDopState DopState = new TVOutDopState();
-
-                        DopState = ProtoBuf.Serializer.Deserialize<TVOutDopState>(AMemoryStream);
+                        TVOutDopState DopState = ProtoBuf.Serializer.Deserialize<TVOutDopState>(AMemoryStream);
                         PullListManager.DOPCrashState(DopState);
 
                         break;
                     }
                 case CMD_DOP_CAPTURE_COLOR_TEAM:
                     {
-                        TVOutDopCaptureColorTeam DopCaptureColorTeam = new TVOutDopCaptureColorTeam();
-
-                        DopCaptureColorTeam = ProtoBuf.Serializer.Deserialize<TVOutDopCaptureColorTeam>(AMemoryStream);
+                        TVOutDopCaptureColorTeam DopCaptureColorTeam = ProtoBuf.Serializer.Deserialize<TVOutDopCaptureColorTeam>(AMemoryStream);
                         PullListManager.DOPCaptureColorTeam(DopCaptureColorTeam);
 
                         break;
                     }
                 case CMD_DOP_TEAM_WINNER:
                     {
-                        TVOutDopTeamWiner DopTeamWinner = new TVOutDopTeamWiner();
-
-                        DopTeamWinner = ProtoBuf.Serializer.Deserialize<TVOutDopTeamWiner>(AMemoryStream);
+                        TVOutDopTeamWiner DopTeamWinner = ProtoBuf.Serializer.Deserialize<TVOutDopTeamWiner>(AMemoryStream);
                         PullListManager.DOPTeamWinner(DopTeamWinner);
 
                         break;
                     }
                 case CMD_COMMAND_PLACE:
                     {
-                        TVOutCommandPlace CommandPlace = new TVOutCommandPlace();
-
-                        CommandPlace = ProtoBuf.Serializer.Deserialize<TVOutCommandPlace>(AMemoryStream);
+                        TVOutCommandPlace CommandPlace = ProtoBuf.Serializer.Deserialize<TVOutCommandPlace>(AMemoryStream);
                         PullListManager.CommandPlaceEvent(CommandPlace);
 
                         break;
                     }
                 case CMD_PLAYER_PLACE:
                     {
-                        TVOutPlayerPlace PlayerPlace = new TVOutPlayerPlace();
-
-                        PlayerPlace = ProtoBuf.Serializer.Deserialize<TVOutPlayerPlace>(AMemoryStream);
+                        TVOutPlayerPlace PlayerPlace = ProtoBuf.Serializer.Deserialize<TVOutPlayerPlace>(AMemoryStream);
                         PullListManager.PlayerPlaceEvent(PlayerPlace);
 
                         break;
                     }
                 case CMD_CHANGE_PLAYER_NAME:
                     {
-                        TVOutChangePlayerName ChangePlayerName = new TVOutChangePlayerName();
-
-                        ChangePlayerName = ProtoBuf.Serializer.Deserialize<TVOutChangePlayerName>(AMemoryStream);
+                        TVOutChangePlayerName ChangePlayerName = ProtoBuf.Serializer.Deserialize<TVOutChangePlayerName>(AMemoryStream);
                         PullListManager.ChangePlayerNameEvent(ChangePlayerName);
 
                         break;
