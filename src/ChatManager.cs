@@ -12,10 +12,10 @@ public class PlayerParametrsForChat
     public string PlayerName;
     public string PlayerColor;
 
-    public void SetParam(tvout.TVOutPlayerInfoForChat playerParametrsForChat)
+    public void SetParam(tvout.TVOutPlayerInfoForChat playerInfoForChat)
     {
-        PlayerName = CutLongWord(playerParametrsForChat.player_name);
-        PlayerColor = ConvertColorPlayerForChat(playerParametrsForChat.player_command);
+        PlayerName = CutLongWord(playerInfoForChat.player_name);
+        PlayerColor = ConvertColorPlayerForChat(playerInfoForChat.player_command);
     }
 
     private string ConvertColorPlayerForChat(tvout.TVOutEnumCommandType CommandType)
